@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Zenvono.BusinessObjects
+{
+	public class DeviceRecordList : List<IBusinessObject>
+	{
+	}
+}
