@@ -7,7 +7,7 @@ namespace Zenvono.BusinessObjects
 	/// <summary>
 	/// Holds the fields common to both raw layouts. Subclasses add the bytes from 26 on.
 	/// </summary>
-	public abstract class DeviceRecord : IDeviceRecord
+	public abstract class DeviceRecord : IDeviceRecord, IBusinessObject
 	{
 		public DeviceRecordTypes RecordType;
 		public bool   IsAlarm;

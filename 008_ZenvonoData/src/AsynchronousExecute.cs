@@ -60,6 +60,27 @@ namespace Zenvono.Data
 			aThread.Start(SQL);
 		}
 
+		/// <summary>
+		/// Runs SQL whose ? placeholders take Values in order; the values travel to the worker
+		/// thread with the SQL, as Select hands over its mapper.
+		/// </summary>
+		protected void Insert(string SQL, object[] Values)
+		{
+			Log.GetInstance().WriteLog(LogEntryType.DebugInfo,
+				"Executing Insert DataOperationID = " + this.DataOperationID.ToString() +
+				" SQL: " + SQL);
+			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
+			aThread.Start(new object[] { SQL, Values });
+		}
+
+		protected void Update(string SQL, object[] Values)
+		{
+			Log.GetInstance().WriteLog(LogEntryType.DebugInfo, "Executing Update DataOperationID = " + this.DataOperationID.ToString() +
+				" SQL: " + SQL);
+			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
+			aThread.Start(new object[] { SQL, Values });
+		}
+
 		protected virtual void Select(string SQL, IDataMapper Mapper)
 		{
 			Log.GetInstance().WriteLog(LogEntryType.DebugInfo,
@@ -75,8 +96,11 @@ namespace Zenvono.Data
 			aThread.Start(Parameters);
 		}
 
-		private void ExecuteNonQuery(object SQL)
+		private void ExecuteNonQuery(object Parameters)
 		{
+			// Either the SQL alone or the SQL with the values of its parameters.
+			object SQL = Parameters is object[] ? ((object[])Parameters)[0] : Parameters;
+			object[] Values = Parameters is object[] ? (object[])((object[])Parameters)[1] : new object[0];
 			try
 			{
 				int rows = 0;
@@ -85,6 +109,12 @@ namespace Zenvono.Data
 					Connection.GetInstance().Open();
 					Command.Connection = Connection.GetInstance();
 					Command.CommandText = (string)SQL;
+					foreach (object Value in Values)
+					{
+						std.IDbDataParameter Parameter = Command.CreateParameter();
+						Parameter.Value = Value;
+						Command.Parameters.Add(Parameter);
+					}
 
 					rows = Command.ExecuteNonQuery();
 

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using Mono.Data.Sqlite;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Backend.Tests
 {
@@ -23,6 +26,43 @@ namespace Backend.Tests
                 }
             }
             return path;
+        }
+
+        /// <summary>
+        /// The database that Zenvono.Data's shared Connection opens: TextSettings is loaded once a
+        /// process, from a settings folder whose default file names this database.
+        /// </summary>
+        public static readonly string Shared;
+        public static readonly string SettingsFolder;
+
+        static TestDatabase()
+        {
+            Shared = Create();
+            SettingsFolder = Path.Combine(Path.GetTempPath(), "backend-settings-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(SettingsFolder);
+            File.WriteAllLines(Path.Combine(SettingsFolder, "Tests.default.text.setting"), new[]
+            {
+                "DataºGeneralºDataSourceº" + ConnectionString(Shared) + "º",
+                "ApplicationºGeneralºWidthº10º",
+                "SerialºGeneralºActiveCommPortsºCOM1,COM2º",
+            });
+            Zenvono.Common.TextSettings.GetInstance().Load(SettingsFolder, "Tests");
+        }
+
+        /// <summary>
+        /// Runs SQL on the shared database and returns the first column of the first row.
+        /// </summary>
+        public static object Scalar(string sql)
+        {
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + Shared))
+            {
+                connection.Open();
+                using (SqliteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    return command.ExecuteScalar();
+                }
+            }
         }
 
         public static string ConnectionString(string path)

@@ -61,25 +61,25 @@ namespace Zenvono.Common.Settings
                     result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
                     break;
                 case CommPorts.COM2:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM2Settings;
                     break;
                 case CommPorts.COM3:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM3Settings;
                     break;
                 case CommPorts.COM4:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM4Settings;
                     break;
                 case CommPorts.COM5:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM5Settings;
                     break;
                 case CommPorts.COM6:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM6Settings;
                     break;
                 case CommPorts.COM7:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM7Settings;
                     break;
                 case CommPorts.COM8:
-                    result = Zenvono.Common.Properties.Settings.Default.COM1Settings;
+                    result = Zenvono.Common.Properties.Settings.Default.COM8Settings;
                     break;
                 // A port outside the listed cases falls through here, and the method returns an
                 // empty string rather than null or an exception.

@@ -1,3 +1,5 @@
+using System;
+
 using Zenvono.Common;
 using Zenvono.Common.Enums;
 using Zenvono.Common.Logging;
@@ -6,7 +8,7 @@ using Zenvono.BusinessObjects;
 namespace Zenvono.Data.Queries
 {
 	/// <summary>
-	/// Holds the record to insert; this class itself adds no insert statement.
+	/// Inserts one record into LogRecords on a background thread.
 	/// </summary>
 	public class InsertLogRecord : AsynchronousExecute, IInsertQuery
 	{
@@ -15,6 +17,42 @@ namespace Zenvono.Data.Queries
 		public InsertLogRecord(IDeviceRecord Record)
 		{
 			_record = Record;
+		}
+
+		/// <summary>
+		/// Execution errors reach DataException; the catch below only sees errors from building
+		/// the values.
+		/// </summary>
+		public void Insert()
+		{
+			try
+			{
+				string sSQLStatement = "insert into LogRecords ([Key], RecordType, IsAlarm, LogNumber, MachineID, Station, [Text], Program, Data, [Timestamp]) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
+				Insert(sSQLStatement, LogRecordValues.Of(_record, true));
+			}
+			catch (Exception e)
+			{
+				ErrorHandler.GetInstance().LogException("InsertLogRecord.Insert error: ", e);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The LogRecords column values of one record; a column that the record's type lacks is null.
+	/// </summary>
+	internal class LogRecordValues
+	{
+		internal static object[] Of(IDeviceRecord Record, bool KeyFirst)
+		{
+			DeviceRecord record = (DeviceRecord)Record;
+			object program = Record is DSD201EventRecord ? (object)((DSD201EventRecord)Record).Program : DBNull.Value;
+			object data = Record is DSD201HeaderRecord ? (object)((DSD201HeaderRecord)Record).Data : DBNull.Value;
+			object timestamp = Record is ITimestampedDeviceRecord ? (object)((ITimestampedDeviceRecord)Record).Timestamp : DBNull.Value;
+			object[] values = new object[] { record.RecordType.ToString(), record.IsAlarm, record.LogNumber, record.MachineID, record.Station, record.Text, program, data, timestamp };
+			object[] result = new object[values.Length + 1];
+			values.CopyTo(result, KeyFirst ? 1 : 0);
+			result[KeyFirst ? 0 : values.Length] = Record.Key;
+			return result;
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+
 using Zenvono.Common;
 using Zenvono.Common.Enums;
 using Zenvono.Common.Logging;
@@ -6,7 +8,7 @@ using Zenvono.BusinessObjects;
 namespace Zenvono.Data.Queries
 {
 	/// <summary>
-	/// Holds the record to update; this class itself adds no update statement.
+	/// Writes every field of one record back to its LogRecords row, found by Key.
 	/// </summary>
 	public class UpdateLogRecord : AsynchronousExecute, IUpdateQuery
 	{
@@ -15,6 +17,19 @@ namespace Zenvono.Data.Queries
 		public UpdateLogRecord(IDeviceRecord Record)
 		{
 			_record = Record;
+		}
+
+		public void Update()
+		{
+			try
+			{
+				string sSQLStatement = "update LogRecords set RecordType=?, IsAlarm=?, LogNumber=?, MachineID=?, Station=?, [Text]=?, Program=?, Data=?, [Timestamp]=? where [Key]=?";
+				Update(sSQLStatement, LogRecordValues.Of(_record, false));
+			}
+			catch (Exception e)
+			{
+				ErrorHandler.GetInstance().LogException("UpdateLogRecord.Update error: ", e);
+			}
 		}
 	}
 }
