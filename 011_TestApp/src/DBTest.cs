@@ -1,10 +1,10 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Lanvito.Data;
-using Lanvito.BusinessObjects;
-using Lanvito.Data.Queries;
-using Lanvito.Common;
+using Zenvono.Data;
+using Zenvono.BusinessObjects;
+using Zenvono.Data.Queries;
+using Zenvono.Common;
 
 namespace TestApp
 {
@@ -17,19 +17,19 @@ namespace TestApp
 
         private void cmdOpen_Click(object sender, EventArgs e)
         {
-            Lanvito.Data.Connection.GetInstance().Open();
+            Zenvono.Data.Connection.GetInstance().Open();
             DisplayState();
         }
 
         private void DisplayState()
         {
-            txtDisplay.AppendText("Connection state: " + (Lanvito.Data.Connection.GetInstance().State).ToString() +
+            txtDisplay.AppendText("Connection state: " + (Zenvono.Data.Connection.GetInstance().State).ToString() +
                 Constants.NewLine);
         }
 
         private void cmdClose_Click(object sender, EventArgs e)
         {
-            Lanvito.Data.Connection.GetInstance().Close();
+            Zenvono.Data.Connection.GetInstance().Close();
             DisplayState();
         }
 
@@ -90,7 +90,7 @@ namespace TestApp
             record.LogNumber = 7;
             record.MachineID = 8008;
             record.Program = 3;
-            record.RecordType = DeviceRecordTypes.Event;
+            record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "<Updated!>";
             // Convert.ToDateTime uses the current culture, so this month-first string parses only
@@ -117,7 +117,7 @@ namespace TestApp
             record.LogNumber = 7;
             record.MachineID = 8008;
             record.Program = 3;
-            record.RecordType = DeviceRecordTypes.Event;
+            record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "Test Record!";
             record.Timestamp = Convert.ToDateTime("4/20/2006 14:20");
@@ -143,7 +143,7 @@ namespace TestApp
             record.LogNumber = 8;
             record.MachineID = 8008;
             record.Program = 3;
-            record.RecordType = DeviceRecordTypes.Event;
+            record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "Related";
             record.Timestamp = Convert.ToDateTime("4/20/2006 16:20");

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Lanvito.Common;
+using Zenvono.Common;
 
 namespace TestApp
 {
@@ -19,7 +19,7 @@ namespace TestApp
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                Application.Run(new frmTest());
+                Application.Run(new DBTest());
             }
             catch (Exception e)
             {

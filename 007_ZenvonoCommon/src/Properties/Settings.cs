@@ -44,7 +44,7 @@ namespace Zenvono.Common.Properties
 		}
 
 		[ApplicationScopedSetting]
-		[DefaultSettingValue("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Reporting.mdb")]
+		[DefaultSettingValue("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Reporting.db")]
 		public string DataSource
 		{
 			get { return (string)this["DataSource"]; }
