@@ -5,8 +5,8 @@ using Zenvono.Common.Logging;
 namespace Zenvono.Common {
 
         /// <summary>
-        /// Writes errors to the primary and secondary log providers. Before Initialize they go to
-        /// standard error.
+        /// Writes errors to the primary and secondary log providers, and hands the secondary to Log
+        /// for its copy of each entry. Before Initialize errors go to standard error.
         /// </summary>
         public class ErrorHandler {
                 private static ErrorHandler _instance = new ErrorHandler();
@@ -23,6 +23,7 @@ namespace Zenvono.Common {
                 public void Initialize(ILogProvider PrimaryLog, ILogProvider SecondaryLog) {
                         _primary = PrimaryLog;
                         _secondary = SecondaryLog;
+                        Log.GetInstance().Secondary = SecondaryLog;
                 }
 
                 public void LogException(string Message, Exception Ex) {

@@ -77,7 +77,7 @@ public class ListenerServiceHelper
 
 			// Assigning through ref keeps the collection for Stop and Shutdown.
 			Devices = new SerialDeviceCollection(PrimaryLog);
-			Devices.SerialDeviceType = SupportedSerialDevices.Zenvono;
+			Devices.SerialDeviceType = SupportedSerialDevices.DSD201;
 			int iNumDevices = Devices.LoadDevices();
 			Log.GetInstance().WriteLog(string.Format("ListenerService reports {0} devices loaded", iNumDevices), System.Diagnostics.EventLogEntryType.Information);
 

@@ -287,12 +287,15 @@ namespace Zenvono.SerialDevices
 			}
 		}
 
-		public void LoadDevices()
+		/// <summary>
+		/// Returns the number of devices loaded.
+		/// </summary>
+		public int LoadDevices()
 		{
-			LoadDevices(false);
+			return LoadDevices(false);
 		}
 
-		public void LoadDevices(bool ShowExceptions)
+		public int LoadDevices(bool ShowExceptions)
 		{
 			_showExceptions = ShowExceptions;
 			try
@@ -347,6 +350,7 @@ namespace Zenvono.SerialDevices
 				ErrorHandler.GetInstance().LogException(ShowExceptions,
 				"SerialDeviceCollection Initialize reports error", ex);
 			}
+			return Count;
 		}
 
 		/// <summary>

@@ -45,6 +45,8 @@ namespace Backend.Tests
                 "DataºGeneralºDataSourceº" + ConnectionString(Shared) + "º",
                 "ApplicationºGeneralºWidthº10º",
                 "SerialºGeneralºActiveCommPortsºCOM1,COM2º",
+                "SerialºGeneralºCOM1Settingsº9600,N,8,1º",
+                "SerialºGeneralºCOM2Settingsº9600,N,8,1º",
             });
             Zenvono.Common.TextSettings.GetInstance().Load(SettingsFolder, "Tests");
         }

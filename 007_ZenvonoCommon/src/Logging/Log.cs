@@ -15,11 +15,13 @@ namespace Zenvono.Common.Logging {
 
         /// <summary>
         /// The shared log: an entry goes to Provider when AppSettings.LoggingLevel lets its
-        /// LogEntryType through. With no provider nothing is written.
+        /// LogEntryType through. With no provider nothing is written. Once ErrorHandler is
+        /// initialized, its secondary log gets a copy of each entry.
         /// </summary>
         public class Log {
                 private static Log _instance = new Log();
                 private ILogProvider _provider = null;
+                internal ILogProvider Secondary = null;
 
                 private Log() {
                 }
@@ -46,8 +48,10 @@ namespace Zenvono.Common.Logging {
                 }
 
                 public void WriteLog(LogEntryType Type, string Message, EventLogEntryType EntryType, byte[] RawData) {
-                        ILogProvider Provider = _provider;
-                        if (Provider != null && Allows(Type)) Provider.WriteEntry(Message, EntryType, RawData);
+                        ILogProvider Provider = _provider, Copy = Secondary;
+                        if (Provider == null || !Allows(Type)) return;
+                        Provider.WriteEntry(Message, EntryType, RawData);
+                        if (Copy != null && Copy != Provider) Copy.WriteEntry(Message, EntryType, RawData);
                 }
 
                 /// <summary>
