@@ -70,6 +70,7 @@ namespace Backend.Tests
         public void PauseStopsTheTimersAndContinueResumesThem()
         {
             Assert.NotNull(TestDatabase.Shared);
+            while (TxQueue.GetInstance().Count > 0) TxQueue.GetInstance().Dequeue();
             ListenerServiceHelper helper = new ListenerServiceHelper();
             helper.Continue();
             helper.Pause();
