@@ -35,7 +35,7 @@ namespace Backend.Tests
         {
             EventArgs result = Await(query, start);
             Assert.IsType<SelectCompleteEventArgs>(result);
-            return DataMapCaster.Cast(((SelectCompleteEventArgs)result).Data) ?? (List<IBusinessObject>)((SelectCompleteEventArgs)result).Data.Data;
+            return DataMapCaster.Cast(((SelectCompleteEventArgs)result).Data);
         }
 
         private static DSD201EventRecord Event(long machine, int log, DeviceRecordTypes type, DateTime when, string text)

@@ -27,8 +27,8 @@ namespace Zenvono.Data.Queries
 		{
 			try
 			{
-				string sSQLStatement = "insert into LogRecords ([Key], RecordType, IsAlarm, LogNumber, MachineID, Station, [Text], Program, Data, [Timestamp]) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
-				Insert(sSQLStatement, LogRecordValues.Of(_record, true));
+				string sSQLStatement = "insert into LogRecords (RecordType, IsAlarm, LogNumber, MachineID, Station, [Text], Program, Data, [Timestamp], [Key]) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
+				Insert(sSQLStatement, LogRecordValues.Of(_record));
 			}
 			catch (Exception e)
 			{
@@ -38,21 +38,18 @@ namespace Zenvono.Data.Queries
 	}
 
 	/// <summary>
-	/// The LogRecords column values of one record; a column that the record's type lacks is null.
+	/// The LogRecords column values of one record, Key last; a column that the record's type
+	/// lacks is null.
 	/// </summary>
 	internal class LogRecordValues
 	{
-		internal static object[] Of(IDeviceRecord Record, bool KeyFirst)
+		internal static object[] Of(IDeviceRecord Record)
 		{
 			DeviceRecord record = (DeviceRecord)Record;
 			object program = Record is DSD201EventRecord ? (object)((DSD201EventRecord)Record).Program : DBNull.Value;
 			object data = Record is DSD201HeaderRecord ? (object)((DSD201HeaderRecord)Record).Data : DBNull.Value;
 			object timestamp = Record is ITimestampedDeviceRecord ? (object)((ITimestampedDeviceRecord)Record).Timestamp : DBNull.Value;
-			object[] values = new object[] { record.RecordType.ToString(), record.IsAlarm, record.LogNumber, record.MachineID, record.Station, record.Text, program, data, timestamp };
-			object[] result = new object[values.Length + 1];
-			values.CopyTo(result, KeyFirst ? 1 : 0);
-			result[KeyFirst ? 0 : values.Length] = Record.Key;
-			return result;
+			return new object[] { record.RecordType.ToString(), record.IsAlarm, record.LogNumber, record.MachineID, record.Station, record.Text, program, data, timestamp, Record.Key };
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace Zenvono.Data.Queries
 			try
 			{
 				string sSQLStatement = "update LogRecords set RecordType=?, IsAlarm=?, LogNumber=?, MachineID=?, Station=?, [Text]=?, Program=?, Data=?, [Timestamp]=? where [Key]=?";
-				Update(sSQLStatement, LogRecordValues.Of(_record, false));
+				Update(sSQLStatement, LogRecordValues.Of(_record));
 			}
 			catch (Exception e)
 			{

@@ -138,7 +138,6 @@ namespace Zenvono.Parser
 				ErrorHandler.GetInstance().LogException("CacheManager insert error: ", e.Ex);
 				done.Set();
 			};
-			Query.SelectComplete += delegate { done.Set(); };
 			Insert();
 			done.WaitOne(30000);
 			return written;
