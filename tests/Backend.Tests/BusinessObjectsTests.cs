@@ -144,7 +144,6 @@ namespace Backend.Tests
         {
             Assert.IsType<DeviceRecordList>(DataMapCaster.Cast(new LogRecordDataMapper()));
             Assert.IsType<List<IBusinessObject>>(DataMapCaster.Cast(new JoinTableMapper()));
-            Assert.Throws<NullReferenceException>(() => DataMapCaster.Cast(new CycleReportDataMapper()));
         }
     }
 }

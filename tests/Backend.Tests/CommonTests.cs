@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using Zenvono.Common;
@@ -25,7 +26,7 @@ namespace Backend.Tests
         [Fact]
         public void TextSettingsStoredValuesWinOverDefaultsAndSave()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             TextSettings settings = TextSettings.GetInstance();
             Assert.Equal("10", settings[SettingTypes.Application, "Width"]);
             Assert.Equal(string.Empty, settings[SettingTypes.Application, "Missing"]);
@@ -47,8 +48,21 @@ namespace Backend.Tests
         [Fact]
         public void EachPortReadsItsOwnSettings()
         {
-            foreach (CommPorts port in Enum.GetValues(typeof(CommPorts)))
-                Assert.Equal("9600,N,8,1", AppSettings.CommPortSettings(port));
+            // Mono's settings provider reads the entry assembly's config file, which a test run
+            // has none of, so each port gets its own value on Settings.Default itself.
+            ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(AppSettings).Assembly
+                .GetType("Zenvono.Common.Properties.Settings").GetProperty("Default").GetValue(null, null);
+            try
+            {
+                foreach (CommPorts port in Enum.GetValues(typeof(CommPorts)))
+                    settings[port + "Settings"] = (1200 << (int)port) + ",N,8,1";
+                foreach (CommPorts port in Enum.GetValues(typeof(CommPorts)))
+                    Assert.Equal((1200 << (int)port) + ",N,8,1", AppSettings.CommPortSettings(port));
+            }
+            finally
+            {
+                settings.Reload();
+            }
             Assert.Equal(LoggingLevels.Normal, AppSettings.LoggingLevel);
             Assert.Equal("COM1", AppSettings.ActiveCommPorts);
         }

@@ -13,7 +13,7 @@ namespace Backend.Tests
     {
         static DataTests()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
         }
 
         /// <summary>
@@ -256,8 +256,8 @@ namespace Backend.Tests
             Assert.Equal(0L, TestDatabase.Scalar("select count(*) from CycleReports where MachineID = 2005"));
             Assert.Equal(1L, TestDatabase.Scalar("select count(*) from ArchiveCycleReports where MachineID = 2005"));
             Assert.Equal(8L, TestDatabase.Scalar("select count(*) from ArchiveLogRecords where MachineID = 2005"));
-            Assert.Equal(8L, TestDatabase.Scalar("select count(*) from ArchiveCycleReportLogRecords where CycleReportKey = '" + old.Key + "'"));
-            Assert.Equal(0L, TestDatabase.Scalar("select count(*) from CycleReportLogRecords where CycleReportKey = '" + old.Key + "'"));
+            Assert.Equal(8L, TestDatabase.Scalar("select count(*) from ArchiveCycleReportLogRecords where CycleReportKey = ?", old.Key));
+            Assert.Equal(0L, TestDatabase.Scalar("select count(*) from CycleReportLogRecords where CycleReportKey = ?", old.Key));
             Assert.Equal(8L, TestDatabase.Scalar("select count(*) from LogRecords where MachineID = 2006"));
             Assert.Equal(1L, TestDatabase.Scalar("select count(*) from CycleReports where MachineID = 2006"));
             Assert.Equal(0, new ArchiveCycleReports(cut).Insert());

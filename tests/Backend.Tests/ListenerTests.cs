@@ -31,7 +31,7 @@ namespace Backend.Tests
         [Fact]
         public void RecordsThroughParserAndCacheEndUpInTheDatabase()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             Send(Frames.Event(0x56, 5001, 1, 'A', "CYCLE START", '1', "02MAR090009"));
             Send(Frames.Event(0x41, 5002, 1, 'A', "ALONE", '1', "02MAR091009"));
             Send(Frames.Header(0xE7, 5001, 2, 'A', "SCOPE ID", "987"));
@@ -69,7 +69,7 @@ namespace Backend.Tests
         [Fact]
         public void PauseStopsTheTimersAndContinueResumesThem()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             while (TxQueue.GetInstance().Count > 0) TxQueue.GetInstance().Dequeue();
             ListenerServiceHelper helper = new ListenerServiceHelper();
             helper.Continue();
@@ -92,7 +92,7 @@ namespace Backend.Tests
         [Fact]
         public void StartLoadsOneDeviceAPort()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             ILogProvider primary = new CommonTests.Recorder(), secondary = new CommonTests.Recorder();
             SerialDeviceCollection devices = null;
             ListenerServiceHelper helper = new ListenerServiceHelper();

@@ -66,7 +66,7 @@ namespace Backend.Tests
         [Fact]
         public void LoadDevicesAddsOneDeviceAPortUpToABadName()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             TextSettings.GetInstance()[SettingTypes.Serial, "ActiveCommPorts"] = "COM7,NOPORT,COM8";
             TextSettings.GetInstance()[SettingTypes.Serial, "COM7Settings"] = "9600,N,8,1";
             CommonTests.Recorder log = new CommonTests.Recorder();
@@ -111,7 +111,7 @@ namespace Backend.Tests
         [Fact]
         public void DevicesOnTheStandInPortPutTheirRecordsOnTxQueue()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             TextSettings.GetInstance()[SettingTypes.Serial, "ActiveCommPorts"] = "COM3";
             TextSettings.GetInstance()[SettingTypes.Serial, "COM3Settings"] = "9600,N,8,1";
             while (TxQueue.GetInstance().Count > 0) TxQueue.GetInstance().Dequeue();

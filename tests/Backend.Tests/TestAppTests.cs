@@ -31,7 +31,7 @@ namespace Backend.Tests
         [Fact]
         public void EachButtonDoesItsJobOnTheDatabase()
         {
-            Assert.NotNull(TestDatabase.Shared);
+            TestDatabase.Prepare();
             using (DBTest form = new DBTest())
             {
                 form.Show();

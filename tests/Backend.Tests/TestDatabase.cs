@@ -52,9 +52,17 @@ namespace Backend.Tests
         }
 
         /// <summary>
-        /// Runs SQL on the shared database and returns the first column of the first row.
+        /// Loads the shared database and settings (the static constructor) before a test uses them.
         /// </summary>
-        public static object Scalar(string sql)
+        public static void Prepare()
+        {
+        }
+
+        /// <summary>
+        /// Runs SQL on the shared database, binding values to its ? parameters in order, and
+        /// returns the first column of the first row.
+        /// </summary>
+        public static object Scalar(string sql, params object[] values)
         {
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + Shared))
             {
@@ -62,6 +70,8 @@ namespace Backend.Tests
                 using (SqliteCommand command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
+                    foreach (object value in values)
+                        command.Parameters.Add(new SqliteParameter { Value = value });
                     return command.ExecuteScalar();
                 }
             }

@@ -84,7 +84,7 @@ namespace Zenvono.Common.Logging {
         }
 
         /// <summary>
-        /// Appends a line an entry to a text file, making its folder.
+        /// Appends each entry as a line to a text file, making its folder.
         /// </summary>
         public class TextLog : ILogProvider {
                 private string _path = string.Empty;
