@@ -40,7 +40,11 @@ namespace Zenvono.Data
 			get {return _id;}
 		}
 
-		protected void Insert(string SQL)
+		/// <summary>
+		/// Runs SQL whose ? placeholders take Values in order; the values travel to the worker
+		/// thread with the SQL, as Select hands over its mapper.
+		/// </summary>
+		protected void Insert(string SQL, params object[] Values)
 		{
 			Log.GetInstance().WriteLog(LogEntryType.DebugInfo,
 				"Executing Insert DataOperationID = " + this.DataOperationID.ToString() +
@@ -48,35 +52,14 @@ namespace Zenvono.Data
 			// A fresh thread per call; calling Insert twice on one instance runs both statements
 			// concurrently under the same DataOperationID.
 			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
-			aThread.Start(SQL);
-		}
-
-		protected void Update(string SQL)
-		{
-			Log.GetInstance().WriteLog(LogEntryType.DebugInfo, "Executing Update DataOperationID = " + this.DataOperationID.ToString() +
-				" SQL: " + SQL);
-
-			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
-			aThread.Start(SQL);
-		}
-
-		/// <summary>
-		/// Runs SQL whose ? placeholders take Values in order; the values travel to the worker
-		/// thread with the SQL, as Select hands over its mapper.
-		/// </summary>
-		protected void Insert(string SQL, object[] Values)
-		{
-			Log.GetInstance().WriteLog(LogEntryType.DebugInfo,
-				"Executing Insert DataOperationID = " + this.DataOperationID.ToString() +
-				" SQL: " + SQL);
-			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
 			aThread.Start(new object[] { SQL, Values });
 		}
 
-		protected void Update(string SQL, object[] Values)
+		protected void Update(string SQL, params object[] Values)
 		{
 			Log.GetInstance().WriteLog(LogEntryType.DebugInfo, "Executing Update DataOperationID = " + this.DataOperationID.ToString() +
 				" SQL: " + SQL);
+
 			Thread aThread = new Thread(new ParameterizedThreadStart(this.ExecuteNonQuery));
 			aThread.Start(new object[] { SQL, Values });
 		}
@@ -98,9 +81,9 @@ namespace Zenvono.Data
 
 		private void ExecuteNonQuery(object Parameters)
 		{
-			// Either the SQL alone or the SQL with the values of its parameters.
-			object SQL = Parameters is object[] ? ((object[])Parameters)[0] : Parameters;
-			object[] Values = Parameters is object[] ? (object[])((object[])Parameters)[1] : new object[0];
+			// The SQL and the values of its parameters, as Insert and Update hand them over.
+			object SQL = ((object[])Parameters)[0];
+			object[] Values = (object[])((object[])Parameters)[1];
 			try
 			{
 				int rows = 0;

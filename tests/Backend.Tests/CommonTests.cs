@@ -48,8 +48,8 @@ namespace Backend.Tests
         [Fact]
         public void EachPortReadsItsOwnSettings()
         {
-            // Mono's settings provider reads the entry assembly's config file, which a test run
-            // has none of, so each port gets its own value on Settings.Default itself.
+            // Mono's settings provider reads the entry assembly's config file, and a test run has
+            // no entry assembly, so each port gets its own value on Settings.Default itself.
             ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(AppSettings).Assembly
                 .GetType("Zenvono.Common.Properties.Settings").GetProperty("Default").GetValue(null, null);
             try
