@@ -23,9 +23,8 @@ namespace System.Data.AccessClient
         /// <remarks>NOTE: The AccessConnection object can be opened or closed, it does not matter.  This object will handle it.</remarks>
         public AccessCommand(AccessConnection Connection)
         {
-            // This takes the inner OleDbConnection of the AccessConnection at this moment. If the
-            // AccessConnection later switches to another file, it disposes that inner connection,
-            // and this command still points at the old object.
+            // This takes the inner OleDbConnection of the AccessConnection. If the AccessConnection
+            // later switches to another file, its next Open points that same object at the new file.
             _cmd = new OleDb.OleDbCommand
             {
                 Connection = Connection.Connection

@@ -53,7 +53,8 @@ namespace System.Data.AccessClient
         {
             get
             {
-                return Path.GetFullPath(_dbPath);
+                // Held already resolved; empty until a path is set.
+                return _dbPath;
             }
             set
             {
@@ -64,8 +65,8 @@ namespace System.Data.AccessClient
                     // the current path and connection untouched.
                     if (!File.Exists(fullPath)) throw new FileNotFoundException("Database file not found", value);
                     // Setting the same path again keeps the current connection as it is. A
-                    // different path closes and disposes it, but _cnn still refers to the disposed
-                    // object until the next Open rebuilds it.
+                    // different path closes and disposes it; the next Open points the same object
+                    // at the new path.
                     if ((!_dbPath.Equals(fullPath) && (_cnn != null))) DisposeConnection();
                     _dbPath = fullPath;
                 }
@@ -101,10 +102,12 @@ namespace System.Data.AccessClient
         {
             try
             {
-                // A new connection is built from the current path when none exists or its
-                // connection string is empty. Otherwise the existing object is reused.
-                if (_cnn == null || string.IsNullOrEmpty(_cnn.ConnectionString))
+                // A new connection is built from the current path when none exists. Otherwise the
+                // existing object, which commands made earlier share, takes the current path.
+                if (_cnn == null)
                     _cnn = new OleDb.OleDbConnection(ConnectionString);
+                else if (_cnn.ConnectionString != ConnectionString)
+                    _cnn.ConnectionString = ConnectionString;
                 // Calling Open on a connection that is already open does nothing, so Open can be
                 // called repeatedly.
                 if (_cnn.State != ConnectionState.Open)

@@ -44,7 +44,7 @@ namespace Zenvono.BusinessObjects
 			// Machine ID padded to four digits, then station, then start and end time to the
 			// minute. For example, machine 7 and station A give the prefix 0007A. Reports that
 			// differ only in seconds share a key.
-			get { return String.Format("{0}{1}{2}{3}", MachineID.ToString("0000"), Station, StartTimestamp.ToString("yyyyMMddhhmm"), EndTimestamp.ToString("yyyyMMddhhmm")); }
+			get { return String.Format("{0}{1}{2}{3}", MachineID.ToString("0000"), Station, StartTimestamp.ToString("yyyyMMddHHmm"), EndTimestamp.ToString("yyyyMMddHHmm")); }
 		}
 		public string ReportKey
 		{

@@ -20,8 +20,8 @@ namespace Zenvono.BusinessObjects
         {
             get
             {
-                // Uses the timestamp to the minute with the 12-hour hh pattern.
-                return string.Concat(this.Timestamp.ToString("yyyyMMddhhmm"), this.LogNumber.ToString("0000"), this.RecordType.ToString(), this.MachineID.ToString("0000"), this.Station);
+                // Uses the timestamp to the minute on the 24-hour clock.
+                return string.Concat(this.Timestamp.ToString("yyyyMMddHHmm"), this.LogNumber.ToString("0000"), this.RecordType.ToString(), this.MachineID.ToString("0000"), this.Station);
             }
         }
 

@@ -84,7 +84,7 @@ namespace Zenvono.BusinessObjects
 			get
 			{
 				// Unlike the base key, Data is left out and the timestamp is put first.
-				return string.Concat(this.Timestamp.ToString("yyyyMMddhhmm"), this.LogNumber.ToString("0000"), this.RecordType.ToString(), this.MachineID.ToString("0000"), this.Station);
+				return string.Concat(this.Timestamp.ToString("yyyyMMddHHmm"), this.LogNumber.ToString("0000"), this.RecordType.ToString(), this.MachineID.ToString("0000"), this.Station);
 			}
 		}
 

@@ -56,12 +56,13 @@ namespace System.Data.AccessClient
         {
             get
             {
-                // This always reports Text. The setter throws even when Text is assigned.
+                // This always reports Text. The setter throws for any other type.
                 return CommandType.Text;
             }
             set
             {
-                throw new NotSupportedException("AccessCommand supports only Text command type");
+                if (value != CommandType.Text)
+                    throw new NotSupportedException("AccessCommand supports only Text command type");
             }
         }
 
@@ -192,7 +193,8 @@ namespace System.Data.AccessClient
         {
             get
             {
-                return Path.GetFullPath(_dbPath);
+                // Held already resolved; empty until a path is set.
+                return _dbPath;
             }
             set
             {
@@ -206,8 +208,9 @@ namespace System.Data.AccessClient
                     if (!File.Exists(eff_path))
                         throw new FileNotFoundException("Database file not found", value);
 
-                    // Only a change to a different file disposes the current connection. Setting
-                    // the same resolved path again leaves an open connection as it is.
+                    // Only a change to a different file disposes the current connection; the next
+                    // Open points the same object at the new file. Setting the same resolved path
+                    // again leaves an open connection as it is.
                     if (!_dbPath.Equals(eff_path) && _cnn != null)
                         this.DisposeConnection();
 
@@ -232,6 +235,8 @@ namespace System.Data.AccessClient
             {
                 if (_cnn == null)
                     _cnn = new OleDbConnection(this.ConnectionString);
+                else if (_cnn.ConnectionString != this.ConnectionString)
+                    _cnn.ConnectionString = this.ConnectionString;
                 // Calling Open on an already open connection does nothing.
                 if (_cnn.State != ConnectionState.Open)
                     _cnn.Open();

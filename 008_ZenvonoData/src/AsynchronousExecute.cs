@@ -89,21 +89,25 @@ namespace Zenvono.Data
 				int rows = 0;
 				using (System.Data.AccessClient.AccessCommand Command = new System.Data.AccessClient.AccessCommand())
 				{
-					Connection.GetInstance().Open();
-					Command.Connection = Connection.GetInstance();
-					Command.CommandText = (string)SQL;
-					foreach (object Value in Values)
+					// One query at a time on the shared connection.
+					lock (Connection.GetInstance())
 					{
-						std.IDbDataParameter Parameter = Command.CreateParameter();
-						Parameter.Value = Value;
-						Command.Parameters.Add(Parameter);
+						Connection.GetInstance().Open();
+						Command.Connection = Connection.GetInstance();
+						Command.CommandText = (string)SQL;
+						foreach (object Value in Values)
+						{
+							std.IDbDataParameter Parameter = Command.CreateParameter();
+							Parameter.Value = Value;
+							Command.Parameters.Add(Parameter);
+						}
+
+						rows = Command.ExecuteNonQuery();
 					}
 
-					rows = Command.ExecuteNonQuery();
-
 					// Raised on the worker thread, not the caller's; handlers must marshal back
-					// themselves. With no subscriber this throws and lands in the catch below.
-					InsertComplete(this, new InsertCompleteEventArgs((string)SQL, rows, this.DataOperationID));
+					// themselves. With no subscriber nothing is raised.
+					InsertComplete?.Invoke(this, new InsertCompleteEventArgs((string)SQL, rows, this.DataOperationID));
 				}
 			}
 			catch (Exception e)
@@ -111,7 +115,7 @@ namespace Zenvono.Data
 				// Every failure, including a throwing InsertComplete handler, is reported here
 				// instead of propagating, since an exception on a worker thread would otherwise
 				// end the process.
-				DataException(this, new DataExceptionEventArgs((string)SQL, e, this.DataOperationID));
+				DataException?.Invoke(this, new DataExceptionEventArgs((string)SQL, e, this.DataOperationID));
 			}
 		}
 
@@ -124,23 +128,26 @@ namespace Zenvono.Data
 			{
 				using (System.Data.AccessClient.AccessCommand Command = new System.Data.AccessClient.AccessCommand())
 				{
-					Connection.GetInstance().Open();
-					Command.Connection = Connection.GetInstance();
-					Command.CommandText = SQL;
-
-					using (System.Data.OleDb.OleDbDataReader Reader = (System.Data.OleDb.OleDbDataReader)Command.ExecuteReader())
+					lock (Connection.GetInstance())
 					{
-						// The mapper must consume all rows while this setter runs, because the
-						// reader is closed on the next line.
-						Mapper.Reader = Reader;
-						Reader.Close();
+						Connection.GetInstance().Open();
+						Command.Connection = Connection.GetInstance();
+						Command.CommandText = SQL;
+
+						using (System.Data.OleDb.OleDbDataReader Reader = (System.Data.OleDb.OleDbDataReader)Command.ExecuteReader())
+						{
+							// The mapper must consume all rows while this setter runs, because the
+							// reader is closed on the next line.
+							Mapper.Reader = Reader;
+							Reader.Close();
+						}
 					}
 
-					SelectComplete(this, new SelectCompleteEventArgs(SQL, Mapper, this.DataOperationID));
+					SelectComplete?.Invoke(this, new SelectCompleteEventArgs(SQL, Mapper, this.DataOperationID));
 				}
 			}
 			catch (Exception ex)
-			{DataException(this, new DataExceptionEventArgs(SQL, ex, this.DataOperationID));}
+			{DataException?.Invoke(this, new DataExceptionEventArgs(SQL, ex, this.DataOperationID));}
 		}
 	}
 }

@@ -19,9 +19,11 @@ namespace Zenvono.Data
 
         public static Connection GetInstance()
         {
-            // The first call creates and opens the one shared connection.
-            if (_instance == null)
-                _instance = new Connection();
+            // The first call creates and opens the one shared connection; a second thread waits
+            // for it rather than making another.
+            lock (typeof(Connection))
+                if (_instance == null)
+                    _instance = new Connection();
 
             return _instance;
         }

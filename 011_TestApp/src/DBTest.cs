@@ -249,15 +249,15 @@ namespace TestApp
         {
             //-->Configured so that this example has 2 log records joined to 1 cycle report.
             //   This class inserts 1 join per call.
-            InsertCycleReportLogRecord query = new InsertCycleReportLogRecord("8008Z000101011200200604200420",
-                "2006042004200008LogRecord8008Z");
+            InsertCycleReportLogRecord query = new InsertCycleReportLogRecord("8008Z000101010000200604201620",
+                "2006042016200008LogRecord8008Z");
 
             // Each call adds one link; both calls share the report key and differ only in the log
             // key.
             query.Insert();
 
-            query = new InsertCycleReportLogRecord("8008Z000101011200200604200420",
-                "2006042002200007LogRecord8008Z");
+            query = new InsertCycleReportLogRecord("8008Z000101010000200604201620",
+                "2006042014200007LogRecord8008Z");
 
             query.Insert();
         }
@@ -267,7 +267,7 @@ namespace TestApp
             DeleteCycleReportLogRecords query = new DeleteCycleReportLogRecords();
             // Deletes by the report key used in cmdInsertJoin_Click and shows the count as
             // returned.
-            int RowsAffected = query.Delete("8008Z000101011200200604200420");
+            int RowsAffected = query.Delete("8008Z000101010000200604201620");
 
             Display("Delete Joins reports rows affected: " + RowsAffected.ToString());
         }
@@ -295,7 +295,7 @@ namespace TestApp
                 query.SelectComplete += new SelectCompleteEventHandler(query_SelectComplete);
 
                 // This is the log key of the first link made in cmdInsertJoin_Click.
-                query.SelectByKey("2006042004200008LogRecord8008Z");
+                query.SelectByKey("2006042016200008LogRecord8008Z");
             }
         }
 
@@ -308,7 +308,7 @@ namespace TestApp
                 query.SelectComplete += new SelectCompleteEventHandler(query_SelectComplete);
 
                 // The report key matches cmdInsertJoin_Click, so this lists the logs linked there.
-                query.SelectByCycleReport("8008Z000101011200200604200420");
+                query.SelectByCycleReport("8008Z000101010000200604201620");
             }
         }
 
@@ -316,8 +316,8 @@ namespace TestApp
         {
             // The first two keys are the ones linked in cmdInsertJoin_Click; no button in this
             // form inserts or links the third.
-            string[] keys = new string[] { "2006042004200008LogRecord8008Z", 
-                "2006042002200007LogRecord8008Z", "2006062708080007LogRecord8008Z" };
+            string[] keys = new string[] { "2006042016200008LogRecord8008Z", 
+                "2006042014200007LogRecord8008Z", "2006062708080007LogRecord8008Z" };
 
             using (SelectLogRecords query = new SelectLogRecords())
             {
@@ -367,7 +367,7 @@ namespace TestApp
                 query.SelectComplete += new SelectCompleteEventHandler(query_SelectComplete);
 
                 // This is the report key used by the join and log-by-report buttons.
-                query.SelectByKey("8008Z000101011200200604200420");
+                query.SelectByKey("8008Z000101010000200604201620");
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Backend.Tests
             Assert.Equal("CYCLE START", record.Text);
             Assert.Equal(3, record.Program);
             Assert.Equal(new DateTime(2006, 4, 20, 14, 20, 0), record.Timestamp);
-            Assert.Equal("2006042002200300CycleStart1234A", record.Key);
+            Assert.Equal("2006042014200300CycleStart1234A", record.Key);
         }
 
         [Fact]
@@ -91,6 +91,7 @@ namespace Backend.Tests
             Assert.Equal(1010, report.OperatorID);
             Assert.Equal("123:456:78.9", report.SSGRatio);
             Assert.Equal(5, report.LogRecords.Count);
+            Assert.Equal("8008A200604201420200604201505", report.Key);
             Assert.True(report.Validate());
 
             CycleReport open = new CycleReport(8008, "A");
@@ -131,6 +132,7 @@ namespace Backend.Tests
             Assert.Equal(DeviceRecordTypes.ScopeID, shown.RecordType);
             Assert.Equal("987", shown.Data);
             Assert.Equal(when, shown.Timestamp);
+            Assert.Equal("2006042014200000ScopeID0000", header.Key);
 
             DSD201EventRecord record = Event(DeviceRecordTypes.LogRecord, when);
             record.Program = 4;

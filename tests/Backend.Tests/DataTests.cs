@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using Zenvono.BusinessObjects;
 using Zenvono.Data;
@@ -9,6 +11,25 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    /// <summary>
+    /// Runs a test in a culture that writes the day before the month (01/06/2007 is 1 June).
+    /// </summary>
+    public class DayFirstAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        private CultureInfo _culture;
+
+        public override void Before(MethodInfo test)
+        {
+            _culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+        }
+
+        public override void After(MethodInfo test)
+        {
+            Thread.CurrentThread.CurrentCulture = _culture;
+        }
+    }
+
     public class DataTests
     {
         static DataTests()
@@ -72,6 +93,7 @@ namespace Backend.Tests
             Assert.True(record.Equals((IDeviceRecord)read));
             Assert.Equal(DeviceRecordTypes.LogRecord, read.RecordType);
             Assert.Equal(record.Key, read.Key);
+
         }
 
         [Fact]
@@ -110,7 +132,7 @@ namespace Backend.Tests
             Assert.Equal("<Updated!>", TestDatabase.Scalar("select [Text] from LogRecords where MachineID = 1004"));
         }
 
-        [Fact]
+        [Fact, DayFirst]
         public void LogRecordsAreSelectedByDatesNumbersKeysAndReport()
         {
             DateTime day = new DateTime(2007, 6, 1, 10, 0, 0);
@@ -199,16 +221,18 @@ namespace Backend.Tests
             }
         }
 
-        [Fact]
+        [Fact, DayFirst]
         public void UpdateCycleReportRewritesItsRow()
         {
             CycleReport stored = StoreCycle(2003, new DateTime(2008, 5, 7, 10, 0, 0));
             stored.OperatorID = 9;
-            stored.SSGRatio = "987:654:32.1";
+            stored.SSGRatio = "987,654:32.1";
             UpdateCycleReport query = new UpdateCycleReport(stored);
             Assert.Equal(1, Assert.IsType<InsertCompleteEventArgs>(Await(query, query.Update)).RowsAffected);
             Assert.Equal(9L, TestDatabase.Scalar("select OperatorID from CycleReports where MachineID = 2003"));
-            Assert.Equal("987:654:32.1", TestDatabase.Scalar("select SSGRatio from CycleReports where MachineID = 2003"));
+            Assert.Equal("987,654:32.1", TestDatabase.Scalar("select SSGRatio from CycleReports where MachineID = 2003"));
+            Assert.Equal(stored.StartTimestamp, TestDatabase.Scalar("select StartTimestamp from CycleReports where MachineID = 2003"));
+            Assert.Throws<NullReferenceException>(() => new UpdateCycleReport(null).Update());
         }
 
         [Fact]
@@ -242,12 +266,12 @@ namespace Backend.Tests
             Assert.Equal(1, count);
         }
 
-        [Fact]
+        [Fact, DayFirst]
         public void ArchiveMovesOldRowsOnly()
         {
             CycleReport old = StoreCycle(2005, new DateTime(1999, 1, 2, 10, 0, 0));
-            StoreCycle(2006, new DateTime(2001, 1, 2, 10, 0, 0));
-            DateTime cut = new DateTime(2000, 1, 1);
+            StoreCycle(2006, new DateTime(2000, 6, 2, 10, 0, 0));
+            DateTime cut = new DateTime(2000, 1, 12);
 
             Assert.True(new ArchiveCycleReportLogRecords(cut).Insert() > 0);
             Assert.True(new ArchiveCycleReports(cut).Insert() > 0);

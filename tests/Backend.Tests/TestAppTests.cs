@@ -39,13 +39,13 @@ namespace Backend.Tests
                 Click(form, "cmdInsertLog", text => Count(text, "InsertCompleteEventArgs") == 2);
                 Assert.Equal(2L, TestDatabase.Scalar("select count(*) from LogRecords where MachineID = 8008"));
                 Click(form, "cmdUpdateLog", text => Count(text, "InsertCompleteEventArgs") == 3);
-                Assert.Equal("<Updated!>", TestDatabase.Scalar("select [Text] from LogRecords where [Key] = '2006042002200007LogRecord8008Z'"));
+                Assert.Equal("<Updated!>", TestDatabase.Scalar("select [Text] from LogRecords where [Key] = '2006042014200007LogRecord8008Z'"));
                 Click(form, "cmdInsertReport", text => Count(text, "InsertCompleteEventArgs") == 5);
                 Click(form, "cmdUpdateReport", text => Count(text, "InsertCompleteEventArgs") == 6);
-                Assert.Equal(9L, TestDatabase.Scalar("select OperatorID from CycleReports where [Key] = '8008Z000101011200200604200420'"));
-                Assert.Equal(800L, TestDatabase.Scalar("select OperatorID from CycleReports where [Key] = '8008Z200604200220200604200420'"));
+                Assert.Equal(9L, TestDatabase.Scalar("select OperatorID from CycleReports where [Key] = '8008Z000101010000200604201620'"));
+                Assert.Equal(800L, TestDatabase.Scalar("select OperatorID from CycleReports where [Key] = '8008Z200604201420200604201620'"));
                 Click(form, "cmdInsertJoin", text => true);
-                Assert.Equal(2L, TestDatabase.Scalar("select count(*) from CycleReportLogRecords where CycleReportKey = '8008Z000101011200200604200420'"));
+                Assert.Equal(2L, TestDatabase.Scalar("select count(*) from CycleReportLogRecords where CycleReportKey = '8008Z000101010000200604201620'"));
 
                 string[] selects = { "cmdLogByDates", "cmdLogByKey", "cmdLogByReport", "cmdLogByKeys", "cmdLogByDatesNumbers", "cmdReportByDates", "cmdCycleByKey" };
                 for (int i = 0; i < selects.Length; i++)

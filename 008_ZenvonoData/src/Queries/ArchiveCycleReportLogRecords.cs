@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Data.AccessClient;
 using System.Data.OleDb;
@@ -41,7 +42,7 @@ namespace Zenvono.Data.Queries
 				" from\t\t" +
 				"CycleReports " +
 				" where " +
-				"   StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter + ") and " +
+				"   StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ") and " +
 				"        LogRecordKey not in ( Select LogRecordKey from ArchiveCycleReportLogRecords)";
 
 			// Tabs in the literals become spaces before execution.
@@ -65,9 +66,9 @@ namespace Zenvono.Data.Queries
 			}
 			catch (Exception e)
 			{
-				// If BeginTransaction itself failed, aTransaction is still null here and Rollback
-				// throws a NullReferenceException.
-				aTransaction.Rollback();
+				// Null if Open or BeginTransaction threw; then there is nothing to roll back.
+				if (aTransaction != null)
+					aTransaction.Rollback();
 				ErrorHandler.GetInstance().LogException("ArchiveCycleReportLogRecords Insert Error: ", e);
 				throw;
 			}
@@ -85,7 +86,7 @@ namespace Zenvono.Data.Queries
 					" from\t\t" +
 					"CycleReports " +
 					" where " +
-                   "   StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter + ")";
+                   "   StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ")";
 
 				sSQLStatement = sSQLStatement.Replace("\t", " ");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.AccessClient;
@@ -38,7 +39,7 @@ namespace Zenvono.Data.Queries
 			insertSql +=" where";
 			insertSql +="\t\t CycleReports.StartTimestamp < ";
 			insertSql +=         Constants.DateDelimiter;
-			insertSql +=         _date;
+			insertSql +=         _date.ToString(CultureInfo.InvariantCulture);
 			insertSql +=         Constants.DateDelimiter;
 			// Skips keys already archived, so a rerun with the same date copies only rows not yet
 			// in the archive.
@@ -80,7 +81,7 @@ namespace Zenvono.Data.Queries
 	 			// were already archived before.
 	 			insertSql =   " delete from  CycleReports ";
 				insertSql+=" where        CycleReports.StartTimestamp < " + Constants.DateDelimiter;
-				insertSql+= _date + Constants.DateDelimiter;
+				insertSql+= _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 				insertSql = insertSql.Replace("\t"," ");
 
 				try

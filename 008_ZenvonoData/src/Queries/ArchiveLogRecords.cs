@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Data.AccessClient;
 using System.Data.OleDb;
@@ -34,7 +35,7 @@ namespace Zenvono.Data.Queries
 				"LogRecords.Program, LogRecords.Data, LogRecords.Timestamp " +
 				" from\t" +
 				"LogRecords " +
-				" where  LogRecords.Timestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter +
+				" where  LogRecords.Timestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				" and    LogRecords.Key not in ( select [Key] from ArchiveLogRecords)";
 
 			sSQLStatement = sSQLStatement.Replace("\t", " ");
@@ -57,9 +58,9 @@ namespace Zenvono.Data.Queries
 			}
 			catch (Exception e)
 			{
-				// Null if Open or BeginTransaction threw, in which case this Rollback throws
-				// NullReferenceException.
-				aTransaction.Rollback();
+				// Null if Open or BeginTransaction threw; then there is nothing to roll back.
+				if (aTransaction != null)
+					aTransaction.Rollback();
 
 				ErrorHandler.GetInstance().LogException("ArchiveLogRecords Insert Error: ", e);
 
@@ -71,7 +72,7 @@ namespace Zenvono.Data.Queries
 				// Deletes every record older than the date, including ones skipped above because
 				// they were already archived.
 				sSQLStatement = sSQLStatement = " delete from LogRecords" +
-					"  where       LogRecords.Timestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter;
+					"  where       LogRecords.Timestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 
 				sSQLStatement = sSQLStatement.Replace("\t", " ");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Zenvono.Common;
 using Zenvono.Common.Enums;
@@ -30,8 +31,8 @@ namespace Zenvono.Data.Queries
 				string val = QuoteText(_report.Key) + ", "
 				+ _report.MachineID + ", "
 				+ QuoteText(_report.Station) + ", "
-				+ Constants.DateDelimiter + _report.StartTimestamp + Constants.DateDelimiter + ", "
-				+ Constants.DateDelimiter + _report.EndTimestamp + Constants.DateDelimiter + ", "
+				+ Constants.DateDelimiter + _report.StartTimestamp.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ", "
+				+ Constants.DateDelimiter + _report.EndTimestamp.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ", "
 				+ _report.CycleCount + ", "
 				+ _report.DisinfectantCycleCount + ", "
 				+ _report.OperatorID + ", "

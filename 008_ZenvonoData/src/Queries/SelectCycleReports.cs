@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Zenvono.BusinessObjects;
 using Zenvono.Common;
 
@@ -24,11 +25,11 @@ namespace Zenvono.Data.Queries
 			string SQL=baseSQL
 				+ " where  StartTimestamp >= "
 				+ Constants.DateDelimiter
-				+ StartDate
+				+ StartDate.ToString(CultureInfo.InvariantCulture)
 				+ Constants.DateDelimiter
 				+ " and    EndTimestamp   <= "
 				+ Constants.DateDelimiter
-				+ EndDate
+				+ EndDate.ToString(CultureInfo.InvariantCulture)
 				+ Constants.DateDelimiter
 				+ joinSQL;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Zenvono.Common;
 using Zenvono.BusinessObjects;
@@ -22,10 +23,10 @@ namespace Zenvono.Data.Queries
 			sSQLStatement = sSQLStatement + " from ";
 			sSQLStatement = sSQLStatement + "	CycleReports CR, CycleReportLogRecords CRLR, LogRecords LR ";
 			sSQLStatement = sSQLStatement + " where ";
-			// The date is written with the current culture's ToString format between the
-			// delimiters.
-			sSQLStatement = sSQLStatement + " StartTimestamp >= " + Constants.DateDelimiter + date.ToString() + Constants.DateDelimiter;
-			sSQLStatement = sSQLStatement + " and    EndTimestamp   <  " + Constants.DateDelimiter + date.AddDays(1).ToString() + Constants.DateDelimiter;
+			// The date is written in the invariant month/day order, which Jet reads in any
+			// culture, between the delimiters.
+			sSQLStatement = sSQLStatement + " StartTimestamp >= " + Constants.DateDelimiter + date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
+			sSQLStatement = sSQLStatement + " and    EndTimestamp   <  " + Constants.DateDelimiter + date.AddDays(1).ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 			sSQLStatement = sSQLStatement + " and    CR.[Key] = CRLR.CycleReportKey ";
 			sSQLStatement = sSQLStatement + " and    CRLR.LogRecordKey = LR.[Key] ";
 			sSQLStatement = sSQLStatement + " order by CR.[Key]";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Zenvono.Common;
 using Zenvono.BusinessObjects;
@@ -22,8 +23,8 @@ namespace Zenvono.Data.Queries
 			string query;
 			query = baseSQL + " where  Timestamp >= " +
 				Constants.DateDelimiter +
-				StartDate + Constants.DateDelimiter + " and    Timestamp <= " +
-				Constants.DateDelimiter + EndDate + Constants.DateDelimiter;
+				StartDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + " and    Timestamp <= " +
+				Constants.DateDelimiter + EndDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 			Select(query, new LogRecordDataMapper());
 		}
 
@@ -78,9 +79,9 @@ namespace Zenvono.Data.Queries
 
 			query = baseSQL +
 				" where  Timestamp >= " +
-				Constants.DateDelimiter + StartDate + Constants.DateDelimiter +
+				Constants.DateDelimiter + StartDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				" and    Timestamp <= " +
-				Constants.DateDelimiter + EndDate + Constants.DateDelimiter +
+				Constants.DateDelimiter + EndDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				" and\t  LogNumber >= " + StartLogNumber +
 				" and\t  LogNumber <= " + EndLogNumber;
 

@@ -81,9 +81,10 @@ namespace Zenvono.Data.Queries
 			try
 			{
 				using (System.Data.AccessClient.AccessCommand Command = new System.Data.AccessClient.AccessCommand())
+				lock (Connection.GetInstance())
 				{
 					// Opens the shared singleton connection each time; every query in both base
-					// classes uses this one connection instance.
+					// classes uses this one connection instance, one query at a time.
 					Connection.GetInstance().Open();
 					Command.Connection = Connection.GetInstance();
 					Command.CommandText = (string)SQL;
@@ -100,6 +101,7 @@ namespace Zenvono.Data.Queries
 			try
 			{
 				using (System.Data.AccessClient.AccessCommand Command = new System.Data.AccessClient.AccessCommand())
+				lock (Connection.GetInstance())
 				{
 					Connection.GetInstance().Open();
 					Command.Connection = Connection.GetInstance();
@@ -127,6 +129,7 @@ namespace Zenvono.Data.Queries
 			try
 			{
 				using (System.Data.AccessClient.AccessCommand Command = new System.Data.AccessClient.AccessCommand())
+				lock (Connection.GetInstance())
 				{
 					Connection.GetInstance().Open();
 					Command.Connection = Connection.GetInstance();

@@ -17,42 +17,35 @@ namespace Zenvono.Data.Queries
 		}
 
 		/// <summary>
-		/// Errors are logged and not rethrown, so a failed update is silent to the caller.
+		/// Errors in building the update are logged and rethrown; errors in running it arrive
+		/// through DataException.
 		/// </summary>
 		public void Update()
 		{
 			try
 			{
 				string c = "MachineID,Station,StartTimestamp,EndTimestamp,CycleCount,DisinfectantCycleCount,OperatorID,PatientID,PhysicianID,ScopeID,SSGRatio";
-				string v = _report.MachineID.ToString() + ", " +
-					Constants.DoubleQuote + (_report.Station ?? string.Empty).Replace(Constants.DoubleQuote, Constants.DoubleQuote + Constants.DoubleQuote) + Constants.DoubleQuote + ", " +
-					Constants.DateDelimiter + _report.StartTimestamp.ToString() + Constants.DateDelimiter +
-					", " + Constants.DateDelimiter + _report.EndTimestamp.ToString() + Constants.DateDelimiter + ", " +
-					_report.CycleCount.ToString() + ", " + _report.DisinfectantCycleCount.ToString() + ", " +
-					_report.OperatorID.ToString() + ", " + _report.PatientID.ToString() + ", " +
-					_report.PhysicianID.ToString() + ", " + _report.ScopeID.ToString() + ", " +
-					Constants.DoubleQuote + (_report.SSGRatio ?? string.Empty).Replace(Constants.DoubleQuote, Constants.DoubleQuote + Constants.DoubleQuote) + Constants.DoubleQuote;
-				// Columns and values are paired by position after splitting on commas, so both
-				// lists need exactly 11 entries in the same order.
+				// One value for each column, in the same order, then the Key; each is bound to a ?
+				// in turn, so commas or quotes in the text and the date format do not matter.
+				object[] v = { _report.MachineID, _report.Station ?? string.Empty, _report.StartTimestamp, _report.EndTimestamp,
+					_report.CycleCount, _report.DisinfectantCycleCount, _report.OperatorID, _report.PatientID,
+					_report.PhysicianID, _report.ScopeID, _report.SSGRatio ?? string.Empty, _report.Key ?? string.Empty };
 				string[] carr = c.Split(",".ToCharArray());
-				// A comma inside Station, SSGRatio or a formatted date gives extra pieces and
-				// moves every later value to the wrong column.
-				string[] varr = v.Split(",".ToCharArray());
 				string sql = string.Empty;
 				for (int i = 0; i < carr.Length; i++)
 				{
 					if (!sql.Equals(string.Empty))
 						sql += ", ";
-					sql = sql + carr[i].Trim() + "=" + varr[i].Trim();
+					sql = sql + carr[i].Trim() + "=?";
 				}
 				// A null Key matches only a row whose key is empty.
-				sql = "update CycleReports set " + sql + " where Key=" +
-					  Constants.DoubleQuote + (_report.Key ?? string.Empty).Replace(Constants.DoubleQuote, Constants.DoubleQuote + Constants.DoubleQuote) + Constants.DoubleQuote;
-				Update(sql);
+				sql = "update CycleReports set " + sql + " where Key=?";
+				Update(sql, v);
 			}
 			catch (Exception exception)
 			{
 				ErrorHandler.GetInstance().LogException("UpdateCycleReport.Insert error: ", exception);
+				throw;
 			}
 		}
 	}
