@@ -124,7 +124,9 @@ namespace Melvito.Controls
 
 			// The region is built first from the whole shape path, and only rebuilt below when a
 			// border is shown.
-			Region			tmpScaleRgn = new Region(GetShapePath(this.ClientRectangle)); 
+			Region			tmpScaleRgn;
+			using(GraphicsPath iconPath = GetShapePath(this.ClientRectangle))
+				tmpScaleRgn = new Region(iconPath);
  
 			// Clean up resources if needed 
 			if(Region != null) 
@@ -132,7 +134,9 @@ namespace Melvito.Controls
 
 			if(BorderStyle != BorderStyles.None	&& BorderWidth > 0) 
 			{ 
-				tmpScaleRgn	= new Region(GetShapePath(_clientRect)); 
+				tmpScaleRgn.Dispose();
+				using(GraphicsPath iconPath = GetShapePath(_clientRect))
+					tmpScaleRgn	= new Region(iconPath);
 
 				using(GraphicsPath shapePath = GetShapePath(_clientRect)) 
 				{
@@ -330,7 +334,7 @@ namespace Melvito.Controls
 										  };
 			DrawPointLines(mainRect, path);
 			//Draw Small Inner Rectangle
-			Rectangle inner = new Rectangle(rectangle.X, (int)(rectangle.Height*smallScale), (int)(rectangle.Width*largeScale), (int)(rectangle.Height*largeScale));
+			Rectangle inner = new Rectangle(rectangle.X, rectangle.Y + (int)(rectangle.Height*smallScale), (int)(rectangle.Width*largeScale), (int)(rectangle.Height*largeScale));
 			int lineWidth = GetRelativeLineWidth();
 			inner.Inflate(new Size(-lineWidth, -lineWidth*2));
 			inner.Height += lineWidth;

@@ -34,8 +34,10 @@ namespace Melvito.Controls
 			{
 				// _min is stored before clamping so the Value setter's range check accepts the new
 				// limit; e.g. Value 5 with Minimum set to 10 moves Value to 10 and raises
-				// ValueChanged.
+				// ValueChanged. A Minimum above Maximum raises Maximum to it.
 				_min = value;
+				if (_max < _min)
+					_max = _min;
 				if (Value < _min)
 					Value = _min;
 			}
@@ -48,7 +50,10 @@ namespace Melvito.Controls
 			}
 			set
 			{
+				// A Maximum below Minimum lowers Minimum to it.
 				_max = value;
+				if (_min > _max)
+					_min = _max;
 				if (Value > _max)
 					Value = _max;
 			}
@@ -75,20 +80,29 @@ namespace Melvito.Controls
 					throw new ArgumentOutOfRangeException(String.Format("Value ({0}) must be between Minimum ({1}) and Maxium ({2}).", value, _min, _max));
 			}
 		}
+    /// <summary>
+    /// An arrow icon stands for the button under it.
+    /// </summary>
+    private Shape ButtonOf(object sender)
+    {
+			if (sender == iconRight) return btnRight;
+			if (sender == iconLeft) return btnLeft;
+			return (Shape) sender;
+    }
     private void button_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
     {
-			((Shape) sender).FillStyle = Shape.FillStyles.Sunken;
+			ButtonOf(sender).FillStyle = Shape.FillStyles.Sunken;
     }
     /// <summary>
     /// Restores the raised look so a press dragged off the button does not stay sunken.
     /// </summary>
     private void button_MouseLeave(object sender, System.EventArgs e)
     {
-      ((Shape) sender).FillStyle = Shape.FillStyles.Raised;
+      ButtonOf(sender).FillStyle = Shape.FillStyles.Raised;
     }
     private void button_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
     {
-			((Shape) sender).FillStyle = Shape.FillStyles.Raised;
+			ButtonOf(sender).FillStyle = Shape.FillStyles.Raised;
     }
     private void buttonRight_Click(object sender, System.EventArgs e)
     {

@@ -71,8 +71,8 @@ namespace Melvito.Controls
 											roundRectRadius, 
 											roundRectRadius);
 
-			// A zero radius or a zero-sized rectangle gives an empty arc rectangle, and the path
-			// stays empty, with no plain rectangle drawn as a fallback.
+			// A zero radius or a zero-sized rectangle gives an empty arc rectangle; the path is
+			// then the plain rectangle.
 			if(!arcRect.IsEmpty) 
 			{
 				path.StartFigure();
@@ -96,6 +96,8 @@ namespace Melvito.Controls
 
 				path.CloseFigure();
 			}
+			else
+				path.AddRectangle(rect);
 			return path;
 		}
 		#endregion

@@ -724,6 +724,9 @@ namespace Melvito.Controls
 						_fillBrush = GetShadowingBrush(shrunkenRect, this.BackColor, _backColorLight);
 						break;
 				}
+
+				// an empty area has no gradient, so it is filled flat
+				if (_fillBrush == null) _fillBrush = new SolidBrush(this.BackColor);
 			}
 		}
 
@@ -753,7 +756,7 @@ namespace Melvito.Controls
 			SurroundArray[2] = dark; SurroundArray[3] = Avg;
 
 			// can't create something out of nothing
-			if ((rect.IsEmpty) || (rect.Width == 0) || (rect.Height == 0)) return null;
+			if ((rect.IsEmpty) || (rect.Width <= 0) || (rect.Height <= 0)) return null;
 
 			// create the path gradient brush
 			PathGradientBrush Brush = new PathGradientBrush(BleedRect);

@@ -88,7 +88,9 @@ namespace Melvito.Controls
 				if(Region != null)
 					Region.Dispose();
 
-				Region tempRegion = new Region(GetShapePath(TextRect)); ;
+				Region tempRegion;
+				using(GraphicsPath textPath = GetShapePath(TextRect))
+					tempRegion = new Region(textPath);
 
 				if(BorderStyle != BorderStyles.None && BorderWidth > 0)
 
@@ -112,11 +114,17 @@ namespace Melvito.Controls
 						// The second offset is doubled because it starts from the shifted
 						// position.
 						TextRect.Offset(-(int)BorderWidth, -(int)BorderWidth);
-						tempRegion.Exclude(GetShapePath(TextRect));
-						tempRegion.Union(GetShapePath(TextRect));
+						using(GraphicsPath shiftedPath = GetShapePath(TextRect))
+						{
+							tempRegion.Exclude(shiftedPath);
+							tempRegion.Union(shiftedPath);
+						}
 						TextRect.Offset((int)BorderWidth*2, (int)BorderWidth*2);
-						tempRegion.Exclude(GetShapePath(TextRect));
-						tempRegion.Union(GetShapePath(TextRect));
+						using(GraphicsPath shiftedPath = GetShapePath(TextRect))
+						{
+							tempRegion.Exclude(shiftedPath);
+							tempRegion.Union(shiftedPath);
+						}
 					}
 				}
 				Region = tempRegion;
@@ -159,8 +167,11 @@ namespace Melvito.Controls
 			// The measured text is _text while the range length comes from Caption; these are the
 			// same field. The rectangle starts at (BorderWidth, BorderWidth) so that the text
 			// clears the border.
-			SizeF textSize = g.MeasureCharacterRanges(_text, Font, this.ClientRectangle,
-				_format)[0].GetBounds(g).Size;
+			Region[] ranges = g.MeasureCharacterRanges(_text, Font, this.ClientRectangle,
+				_format);
+			SizeF textSize = ranges[0].GetBounds(g).Size;
+			foreach(Region range in ranges)
+				range.Dispose();
 			return new Rectangle(new Point(BorderWidth, BorderWidth), textSize.ToSize());
 		}
 		#endregion

@@ -40,7 +40,11 @@ namespace Backend.Tests
                 Assert.Throws<ArgumentOutOfRangeException>(() => number.Value = 4);
                 number.Maximum = 2;
                 Assert.Equal(2, number.Value);
-                Assert.Equal(new[] { 1, 2, 3, 2 }, changes);
+                number.Minimum = 5;
+                Assert.Equal(5, number.Maximum);
+                number.Maximum = 1;
+                Assert.Equal(1, number.Minimum);
+                Assert.Equal(new[] { 1, 2, 3, 2, 5, 1 }, changes);
             }
         }
 
@@ -53,6 +57,19 @@ namespace Backend.Tests
                 Assert.Throws<ArgumentException>(() => rounded.RoundingCornerRadius = 33);
                 Assert.Throws<ArgumentException>(() => rounded.RoundingCornerRadius = -1);
                 Assert.Equal(32, rounded.RoundingCornerRadius);
+            }
+            using (Form form = new Form())
+            {
+                RoundedRectangle square = new RoundedRectangle();
+                Shape flat = new Shape();
+                form.Controls.Add(square);
+                form.Controls.Add(flat);
+                form.Show();
+                square.RoundingCornerRadius = 0;
+                Assert.True(square.Region.IsVisible(1, 1));
+                flat.Size = new Size(0, 10);
+                flat.FillStyle = Shape.FillStyles.Sunken;
+                Assert.NotNull(typeof(Shape).GetProperty("FillBrush", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(flat));
             }
             using (Polygon polygon = new Polygon())
             {
