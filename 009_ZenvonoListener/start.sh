@@ -1,16 +1,16 @@
 #!/usr/bin/env bash
 # Starts the Zenvono.Listener service under mono-service in run/Listener, in the foreground: makes
 # the reporting database from the schema when it is missing, lays the shipped settings where
-# ListenerServiceHelper.Start looks (a folder named "C:\Program Files\Zenvono" in the working
-# folder), starts the serial device stand-in on COM1 (frames written to run/Listener/COM1.device
-# reach the service) and keeps the event log in run/Listener/eventlog.
+# ListenerServiceHelper.Start looks (beside the program), starts the serial device stand-in on
+# COM1 (frames written to run/Listener/COM1.device reach the service) and keeps the event log in
+# run/Listener/eventlog.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 work="$root/run/Listener"
 dotnet build "$root/009_ZenvonoListener/Zenvono.Listener.csproj" -nologo -v q >/dev/null
-mkdir -p "$work/C:\\Program Files\\Zenvono" "$work/eventlog"
+mkdir -p "$work/eventlog"
 [ -f "$work/Reporting.db" ] || sqlite3 "$work/Reporting.db" < "$root/008_ZenvonoData/Reporting.sql"
-cp -n "$root/009_ZenvonoListener/Zenvono.default.text.setting" "$work/C:\\Program Files\\Zenvono/"
+cp -n "$root/009_ZenvonoListener/Zenvono.default.text.setting" "$root/009_ZenvonoListener/bin/Debug/net48/"
 bash "$root/stubs/serial-device/start.sh" "$work" COM1
 trap 'kill $(cat "$work/COM1.pid") 2>/dev/null || true' EXIT
 export MONO_EVENTLOG_TYPE="local:$work/eventlog"

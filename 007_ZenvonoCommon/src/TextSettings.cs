@@ -60,24 +60,24 @@ namespace Zenvono.Common {
 
                         TextSettingsFile TextSettingsFile = null;
 
-                        // A table is written only when it holds entries, so an emptied table
-                        // leaves its file on disk unchanged. This also keeps Save before Load from
-                        // writing to the still-empty paths.
+                        // A table is written when it holds entries or its file exists, so an
+                        // emptied table empties its file. Save before Load finds no file at the
+                        // still-empty paths and writes nothing.
                         if (_app != null) {
-                                if (_app.Count > 0) {
+                                if (_app.Count > 0 || File.Exists(AppSettingPath)) {
                                         TextSettingsFile = new TextSettingsFile(AppSettingPath);
                                         TextSettingsFile.Save(_app);
                                 }
                         }
                         if (_default != null) {
-                                if (_default.Count > 0) {
+                                if (_default.Count > 0 || File.Exists(DefaultSettingPath)) {
                                         TextSettingsFile = new TextSettingsFile(DefaultSettingPath);
                                         TextSettingsFile.Save(_default);
                                 }
                         }
 
                         if (_user != null) {
-                                if (_user.Count > 0) {
+                                if (_user.Count > 0 || File.Exists(UserSettingPath)) {
                                         // The user file sits in its own subfolder of the local
                                         // data folder, which may not exist yet.
                                         if (!Directory.Exists(Path.GetDirectoryName(UserSettingPath)))
@@ -225,7 +225,7 @@ namespace Zenvono.Common {
                                                 // name, so stored values win.
                                                 bool found = false;
                                                 for (int i = 0; i < nvc_Settings.Count; i++) {
-                                                        if (_Setting.Name.Equals(nvc_Settings.Keys[i])) {
+                                                        if (_Setting.Name.Equals(nvc_Settings.Keys[i], StringComparison.InvariantCultureIgnoreCase)) {
                                                                 found = true;
                                                                 break;
                                                         }

@@ -17,7 +17,7 @@ public class ListenerServiceHelper
 {
 	public void Continue()
 	{
-		// Errors are logged and swallowed, so the service still reports that it continued.
+		// Errors are logged and rethrown, so the service does not report that it continued.
 		try
 		{
 			Log.GetInstance().WriteLog(LogEntryType.All, "ListenerService Continued", System.Diagnostics.EventLogEntryType.Information);
@@ -27,6 +27,7 @@ public class ListenerServiceHelper
 		catch (Exception e)
 		{
 			ErrorHandler.GetInstance().LogException("ListenerService.OnContinue error:" ,e);
+			throw;
 		}
 	}
 
@@ -47,14 +48,15 @@ public class ListenerServiceHelper
 	}
 
 	/// <summary>
-	/// There is no try block here. If Start failed before the devices were created, Devices is
-	/// still null, and Dispose throws before the cache and dispatcher are stopped.
+	/// If Start failed before the devices were created, Devices is still null and only the cache
+	/// and dispatcher are stopped.
 	/// </summary>
 	public void Shutdown(ref SerialDeviceCollection Devices)
 	{
 		Log.GetInstance().WriteLog(LogEntryType.All, "ListenerService Shutting down", System.Diagnostics.EventLogEntryType.Information);
 		TextSettings.GetInstance().Save();
-		Devices.Dispose();
+		if (Devices != null)
+			Devices.Dispose();
 		CacheManager.GetInstance().Stop();
 		ParseDispatcher.GetInstance().Stop();
 	}
@@ -67,11 +69,11 @@ public class ListenerServiceHelper
 		Log.GetInstance().Provider = PrimaryLog;
 		ErrorHandler.GetInstance().Initialize(PrimaryLog, SecondaryLog);
 		Log.GetInstance().WriteLog("ListenerService reports Logs and ErrorHandler initialized", System.Diagnostics.EventLogEntryType.Information);
-		// Any failure is only logged, so OnStart returns normally and the service appears as
-		// running even if later steps were skipped.
+		// Any failure is logged and rethrown, so the service fails to start rather than run
+		// without its devices, cache or dispatcher. The settings lie beside the program.
 		try
 		{
-			string strSettingsPath = "C:\\Program Files\\Zenvono";
+			string strSettingsPath = Utilities.GetInstallPath();
 			TextSettings.GetInstance().Load(strSettingsPath, "Zenvono");
 			LogSettingNamesAndValues();
 
@@ -88,6 +90,7 @@ public class ListenerServiceHelper
 		catch (Exception e)
 		{
 			ErrorHandler.GetInstance().LogException("ListenerService.OnStart:" ,e);
+			throw;
 		}
 	}
 

@@ -95,7 +95,7 @@ namespace Zenvono.SerialDevices
                 while (_buffer.Length > 0 && !badBuffer)
                 {
                     // Look for Start Delimiter '\x14\x11'
-                    int startIndex = _buffer.IndexOf(DSD201.TxStartDelimiter);
+                    int startIndex = _buffer.IndexOf(DSD201.TxStartDelimiter, StringComparison.Ordinal);
                     // Bytes before the start delimiter can never belong to a record, so they are
                     // dropped.
                     if (startIndex > 0)
@@ -115,7 +115,7 @@ namespace Zenvono.SerialDevices
                     else
                     {
                         // Look for End Delimiter'\x0D\x0A'
-                        int endIndex = _buffer.IndexOf(DSD201.TxEndDelimiter);
+                        int endIndex = _buffer.IndexOf(DSD201.TxEndDelimiter, StringComparison.Ordinal);
                         if (endIndex < 0)
                         {
                             // Do nothing - we need to wait for the End Delimiter to come in

@@ -59,6 +59,8 @@ namespace Zenvono.SerialDevices
             }
             if (_dlg != null)
                 _dlg.Dispose();
+            if (_file != null)
+                _file.Close();
             base.Dispose();
         }
         #endregion

@@ -189,8 +189,10 @@ namespace Zenvono.SerialDevices
 
 		public static TxQueue GetInstance()
 		{
-			if (_instance == null)
-				_instance = new TxQueue();
+			// One queue for every port's thread, made once.
+			lock (typeof(TxQueue))
+				if (_instance == null)
+					_instance = new TxQueue();
 			return _instance;
 		}
 
@@ -310,12 +312,13 @@ namespace Zenvono.SerialDevices
 				// collection.
 				foreach (string CommPortName in CommPorts)
 				{
+					// Retrieve CommPorts associated with given serial device from settings, before
+					// anything is made for a name that does not parse
+					Common.Enums.CommPorts cp = (Common.Enums.CommPorts)Enum.Parse(
+						typeof(Common.Enums.CommPorts), CommPortName.Trim());
 					// Create serial device and associated CommPort
 					ISerialDevice serDevice = SerialDevices.SerialDevice(_serialDeviceType);
 					Comm.ICommDevice device = Comm.CommDevices.CommDevice(_commPortType);
-					// Retrieve CommPorts associated with given serial device from settings
-					Common.Enums.CommPorts cp = (Common.Enums.CommPorts)Enum.Parse(
-						typeof(Common.Enums.CommPorts), CommPortName.Trim());
 					string SettingStr = TextSettings.GetInstance()[SettingTypes.Serial,
 						cp.ToString() + "Settings"];
 					// Set the device's CommPort and initialize

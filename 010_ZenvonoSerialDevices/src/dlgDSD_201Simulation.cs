@@ -22,7 +22,7 @@ namespace Zenvono.SerialDevices
 		private Label lblReading;
 		private Timer tmrDisplay;
 		internal Button cmdGetOne;
-        private RadioButton radioRollFile;
+        private CheckBox radioRollFile;
 
         private DSD201Simulation _device = null;
         private DateTime _lastRead = DateTime.Now;
@@ -50,12 +50,19 @@ namespace Zenvono.SerialDevices
 		}
 		#region "*** Form Methods ***"
 		/// <summary>
-		/// The device opens the file as soon as the text names an existing file. Any other text
-		/// makes the setter throw ArgumentException.
+		/// The device opens the file as soon as the text names an existing file. Any other text,
+		/// such as a path still being typed, makes the setter throw ArgumentException, which is
+		/// ignored.
 		/// </summary>
 		private void txtFilePath_TextChanged(System.Object sender, System.EventArgs e)
 		{
-			_device.SimulationFilePath = txtFilePath.Text;
+			try
+			{
+				_device.SimulationFilePath = txtFilePath.Text;
+			}
+			catch (ArgumentException)
+			{
+			}
 		}
 
 		private void cmdBrowseCSV_Click(System.Object sender, System.EventArgs e)
@@ -177,7 +184,7 @@ namespace Zenvono.SerialDevices
 			this.lblReading = new System.Windows.Forms.Label();
 			this.tmrDisplay = new System.Windows.Forms.Timer(this.components);
 			this.cmdGetOne = new System.Windows.Forms.Button();
-			this.radioRollFile = new System.Windows.Forms.RadioButton();
+			this.radioRollFile = new System.Windows.Forms.CheckBox();
 			this.SuspendLayout();
 			// 
 			// cmdGo

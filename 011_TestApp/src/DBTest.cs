@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using Zenvono.Data;
 using Zenvono.BusinessObjects;
@@ -93,9 +94,8 @@ namespace TestApp
             record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "<Updated!>";
-            // Convert.ToDateTime uses the current culture, so this month-first string parses only
-            // where that order is expected; elsewhere it throws FormatException.
-            record.Timestamp = Convert.ToDateTime("4/20/2006 14:20");
+            // The month-first strings are read in the invariant culture, whatever the current one.
+            record.Timestamp = Convert.ToDateTime("4/20/2006 14:20", CultureInfo.InvariantCulture);
 
             // using disposes the query when Update returns or throws; handlers must be attached
             // before Update to receive its events.
@@ -120,7 +120,7 @@ namespace TestApp
             record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "Test Record!";
-            record.Timestamp = Convert.ToDateTime("4/20/2006 14:20");
+            record.Timestamp = Convert.ToDateTime("4/20/2006 14:20", CultureInfo.InvariantCulture);
 
             // The query is created outside the try so the finally always has an object to dispose.
             InsertLogRecord query = new InsertLogRecord(record);
@@ -146,7 +146,7 @@ namespace TestApp
             record.RecordType = DeviceRecordTypes.LogRecord;
             record.Station = "Z";
             record.Text = "Related";
-            record.Timestamp = Convert.ToDateTime("4/20/2006 16:20");
+            record.Timestamp = Convert.ToDateTime("4/20/2006 16:20", CultureInfo.InvariantCulture);
 
             // query now refers to the new object, so the second finally disposes this one rather
             // than the first again.
@@ -173,7 +173,7 @@ namespace TestApp
             
             record.CycleCount = 76;
             record.DisinfectantCycleCount = 42;
-            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20");
+            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20", CultureInfo.InvariantCulture);
             record.OperatorID = 10101010;
             record.PatientID = 123456;
             record.PhysicianID = 65;
@@ -198,8 +198,8 @@ namespace TestApp
             //-->End of cycle
             record.CycleCount = 1000;
             record.DisinfectantCycleCount = 900;
-            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20");
-            record.StartTimestamp = Convert.ToDateTime("4/20/2006 14:20");
+            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20", CultureInfo.InvariantCulture);
+            record.StartTimestamp = Convert.ToDateTime("4/20/2006 14:20", CultureInfo.InvariantCulture);
             record.OperatorID = 800;
             record.PatientID = 700;
             record.PhysicianID = 600;
@@ -228,7 +228,7 @@ namespace TestApp
             CycleReport record = new CycleReport(8008, "Z");
             record.CycleCount = 100;
             record.DisinfectantCycleCount = 100;
-            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20");
+            record.EndTimestamp = Convert.ToDateTime("4/20/2006 16:20", CultureInfo.InvariantCulture);
             record.OperatorID = 9;
             record.PatientID = 87;
             record.PhysicianID = 1;
@@ -282,7 +282,7 @@ namespace TestApp
 
                 // The window from 4/19 12:00 to 4/21 12:00 contains both sample timestamps, 4/20
                 // 14:20 and 4/20 16:20.
-                query.SelectByDates(Convert.ToDateTime("4/19/2006 12:00"), Convert.ToDateTime("4/21/2006 12:00"));
+                query.SelectByDates(Convert.ToDateTime("4/19/2006 12:00", CultureInfo.InvariantCulture), Convert.ToDateTime("4/21/2006 12:00", CultureInfo.InvariantCulture));
             }
         }
 
@@ -339,8 +339,8 @@ namespace TestApp
 
                 // Uses the same date window as cmdLogByDates_Click; the sample logs carry
                 // LogNumber 7 and 8.
-                query.SelectByDateAndLogNumber(Convert.ToDateTime("4/19/2006 12:00"),
-                    Convert.ToDateTime("4/21/2006 12:00"), 1, 7);
+                query.SelectByDateAndLogNumber(Convert.ToDateTime("4/19/2006 12:00", CultureInfo.InvariantCulture),
+                    Convert.ToDateTime("4/21/2006 12:00", CultureInfo.InvariantCulture), 1, 7);
             }
         }
 
@@ -354,7 +354,7 @@ namespace TestApp
 
                 // The window starts in 1999, years before the sample timestamps, so earlier
                 // reports are returned too.
-                query.SelectByDates(Convert.ToDateTime("4/19/1999 12:00"), Convert.ToDateTime("4/21/2006 12:00"));
+                query.SelectByDates(Convert.ToDateTime("4/19/1999 12:00", CultureInfo.InvariantCulture), Convert.ToDateTime("4/21/2006 12:00", CultureInfo.InvariantCulture));
             }
         }
 

@@ -68,20 +68,20 @@ namespace Melvito.TextSettings
 		{
 			TextSettingsFile TmpFile = null;
 
-			// An empty table is not written, so its file keeps what it held before.
-			if( _app != null && _app.Count > 0 )
+			// An empty table is written only over a file it emptied.
+			if( _app != null && ( _app.Count > 0 || File.Exists( AppSettingPath ) ) )
 			{
 				TmpFile = new TextSettingsFile( AppSettingPath );
 				TmpFile.Save( _app );
 			}
 
-			if( _default != null && _default.Count > 0 )
+			if( _default != null && ( _default.Count > 0 || File.Exists( DefaultSettingPath ) ) )
 			{
 				TmpFile = new TextSettingsFile( DefaultSettingPath );
 				TmpFile.Save( _default );
 			}
 
-			if( _user != null && _user.Count > 0 )
+			if( _user != null && ( _user.Count > 0 || File.Exists( UserSettingPath ) ) )
 			{
 				// The per-user folder under local application data may not exist yet. The program
 				// folder is not created here.
@@ -183,7 +183,7 @@ namespace Melvito.TextSettings
 					bool Found						= false ;
 					for( int i = 0 ; i < Settings.Count ; i++ )
 					{
-						if( Setting.Name.Equals( Settings.Keys[ i ] ) )
+						if( Setting.Name.Equals( Settings.Keys[ i ], StringComparison.InvariantCultureIgnoreCase ) )
 						{
 							Found = true ;
 							break;
@@ -326,30 +326,32 @@ namespace Melvito.TextSettings
 			Hashtable Settings				= new Hashtable() ;
 			if( System.IO.File.Exists( _path ) )
 			{
-				StreamReader FileStream		= new StreamReader(_path);
-				string TmpText				= string.Empty ;
-				string[] TmpArray			= null;
-				TextSetting Setting			= null;
-
-				while( FileStream.Peek() >= 0 )
+				using( StreamReader FileStream	= new StreamReader(_path) )
 				{
-					TmpText					= FileStream.ReadLine();
-					if( TmpText != string.Empty )
+					string TmpText				= string.Empty ;
+					string[] TmpArray			= null;
+					TextSetting Setting			= null;
+
+					while( FileStream.Peek() >= 0 )
 					{
-						// Separa por Campos
-						TmpArray			= TmpText.Split( Constants.TextSettingFieldDelimiter ) ;
-						// Enum.Parse throws if the type field is not an Application or User name.
-						SettingTypes TmpType				= ( SettingTypes )Enum.Parse( typeof( SettingTypes ), TmpArray[ Constants.TextSettingFieldType ] );
+						TmpText					= FileStream.ReadLine();
+						if( TmpText != string.Empty )
+						{
+							// Separa por Campos
+							TmpArray			= TmpText.Split( Constants.TextSettingFieldDelimiter ) ;
+							// Enum.Parse throws if the type field is not an Application or User name.
+							SettingTypes TmpType				= ( SettingTypes )Enum.Parse( typeof( SettingTypes ), TmpArray[ Constants.TextSettingFieldType ] );
 
-						// Crear Nuevo TextSetting
-						Setting			= new TextSetting( TmpType, TmpArray[ Constants.TextSettingFieldSection ] , TmpArray[ Constants.TextSettingFieldName ] , TmpArray[ Constants.TextSettingFieldValue ] );
+							// Crear Nuevo TextSetting
+							Setting			= new TextSetting( TmpType, TmpArray[ Constants.TextSettingFieldSection ] , TmpArray[ Constants.TextSettingFieldName ] , TmpArray[ Constants.TextSettingFieldValue ] );
 
-						// Agregar
-						Settings.Add( Setting.Key , Setting );
+							// Agregar
+							Settings.Add( Setting.Key , Setting );
+						}
+
 					}
-
+					FileStream.Close();
 				}
-				FileStream.Close();
 			}
 			return Settings;
 		}

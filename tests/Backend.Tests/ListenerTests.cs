@@ -109,6 +109,10 @@ namespace Backend.Tests
                 Zenvono.Common.ErrorHandler.GetInstance().Initialize(null, null);
             }
             Assert.Empty(devices);
+
+            // A stop after a start that made no devices still goes through.
+            SerialDeviceCollection none = null;
+            helper.Stop(ref none);
         }
     }
 }
