@@ -58,19 +58,6 @@ namespace Backend.Tests
                 Assert.Throws<ArgumentException>(() => rounded.RoundingCornerRadius = -1);
                 Assert.Equal(32, rounded.RoundingCornerRadius);
             }
-            using (Form form = new Form())
-            {
-                RoundedRectangle square = new RoundedRectangle();
-                Shape flat = new Shape();
-                form.Controls.Add(square);
-                form.Controls.Add(flat);
-                form.Show();
-                square.RoundingCornerRadius = 0;
-                Assert.True(square.Region.IsVisible(1, 1));
-                flat.Size = new Size(0, 10);
-                flat.FillStyle = Shape.FillStyles.Sunken;
-                Assert.NotNull(typeof(Shape).GetProperty("FillBrush", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(flat));
-            }
             using (Polygon polygon = new Polygon())
             {
                 polygon.PolygonSides = 5;
@@ -88,9 +75,16 @@ namespace Backend.Tests
             {
                 IconShape icon = new IconShape();
                 TextShape text = new TextShape();
-                form.Controls.Add(icon);
-                form.Controls.Add(text);
+                RoundedRectangle square = new RoundedRectangle();
+                Shape flat = new Shape();
+                form.Controls.AddRange(new Control[] { icon, text, square, flat });
                 form.Show();
+
+                square.RoundingCornerRadius = 0;
+                Assert.True(square.Region.IsVisible(1, 1));
+                flat.Size = new Size(0, 10);
+                flat.FillStyle = Shape.FillStyles.Sunken;
+                Assert.NotNull(typeof(Shape).GetProperty("FillBrush", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(flat));
 
                 icon.Size = new Size(36, 36);
                 icon.BorderStyle = Shape.BorderStyles.None;
