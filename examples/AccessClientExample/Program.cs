@@ -6,8 +6,9 @@ namespace AccessClientExample
 {
     /// <summary>
     /// Example: runs one SQL statement through AccessConnection and AccessCommand. The first
-    /// argument is the database file's path (001, 004) or a Jet connection string (002, 005); a
-    /// select prints its rows, anything else the number of rows it changed.
+    /// argument is the database file's path (the FilePath and SingleFile versions) or a Jet
+    /// connection string (System.Data.AccessClient and the ConnectString version); a select prints
+    /// its rows, anything else the number of rows it changed.
     /// </summary>
     static class Program
     {

@@ -8,14 +8,14 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Makes an empty reporting database from 008_ZenvonoData/Reporting.sql.
+    /// Makes an empty reporting database from Zenvono.Data/Reporting.sql.
     /// </summary>
     public static class TestDatabase
     {
         public static string Create()
         {
             string path = Path.Combine(Path.GetTempPath(), "backend-" + Guid.NewGuid().ToString("N") + ".db");
-            string schema = File.ReadAllText(Path.Combine(RepositoryRoot, "008_ZenvonoData", "Reporting.sql"));
+            string schema = File.ReadAllText(Path.Combine(RepositoryRoot, "Zenvono.Data", "Reporting.sql"));
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + path))
             {
                 connection.Open();

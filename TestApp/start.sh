@@ -5,10 +5,10 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 work="$root/run/TestApp"
-dotnet build "$root/011_TestApp/TestApp.csproj" -nologo -v q >/dev/null
+dotnet build "$root/TestApp/TestApp.csproj" -nologo -v q >/dev/null
 mkdir -p "$work/C:\\Program Files\\Lanvito"
-[ -f "$work/Reporting.db" ] || sqlite3 "$work/Reporting.db" < "$root/008_ZenvonoData/Reporting.sql"
-cp -n "$root/011_TestApp/Lanvito.default.text.setting" "$work/C:\\Program Files\\Lanvito/"
+[ -f "$work/Reporting.db" ] || sqlite3 "$work/Reporting.db" < "$root/Zenvono.Data/Reporting.sql"
+cp -n "$root/TestApp/Lanvito.default.text.setting" "$work/C:\\Program Files\\Lanvito/"
 cd "$work"
-exe="$root/011_TestApp/bin/Debug/net48/TestApp.exe"
+exe="$root/TestApp/bin/Debug/net48/TestApp.exe"
 if [ -n "${DISPLAY:-}" ]; then exec mono "$exe"; else exec xvfb-run -a mono "$exe"; fi

@@ -1,6 +1,6 @@
 -- Schema of the reporting database that Zenvono.Data's queries read and write.
 -- Types are ones that both Jet and SQLite read. Make an empty database with:
---   sqlite3 Reporting.db < 008_ZenvonoData/Reporting.sql
+--   sqlite3 Reporting.db < Zenvono.Data/Reporting.sql
 CREATE TABLE LogRecords (
     [Key] TEXT(50) NOT NULL PRIMARY KEY,
     RecordType TEXT(30),

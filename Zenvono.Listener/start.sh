@@ -7,12 +7,12 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 work="$root/run/Listener"
-dotnet build "$root/009_ZenvonoListener/Zenvono.Listener.csproj" -nologo -v q >/dev/null
+dotnet build "$root/Zenvono.Listener/Zenvono.Listener.csproj" -nologo -v q >/dev/null
 mkdir -p "$work/eventlog"
-[ -f "$work/Reporting.db" ] || sqlite3 "$work/Reporting.db" < "$root/008_ZenvonoData/Reporting.sql"
-cp -n "$root/009_ZenvonoListener/Zenvono.default.text.setting" "$root/009_ZenvonoListener/bin/Debug/net48/"
+[ -f "$work/Reporting.db" ] || sqlite3 "$work/Reporting.db" < "$root/Zenvono.Data/Reporting.sql"
+cp -n "$root/Zenvono.Listener/Zenvono.default.text.setting" "$root/Zenvono.Listener/bin/Debug/net48/"
 bash "$root/stubs/serial-device/start.sh" "$work" COM1
 trap 'kill $(cat "$work/COM1.pid") 2>/dev/null || true' EXIT
 export MONO_EVENTLOG_TYPE="local:$work/eventlog"
 bash "$root/stubs/serial-device/preload.sh" mono-service --debug "-d:$work" "-l:$work/Listener.lock" \
-  "$root/009_ZenvonoListener/bin/Debug/net48/Zenvono.Listener.exe"
+  "$root/Zenvono.Listener/bin/Debug/net48/Zenvono.Listener.exe"
