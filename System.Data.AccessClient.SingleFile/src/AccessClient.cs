@@ -202,19 +202,19 @@ namespace System.Data.AccessClient
                 {
                     // The path is resolved against the current directory before the check and the
                     // comparison. So "db.mdb" and ".\db.mdb" count as the same file.
-                    string eff_path = Path.GetFullPath(value);
+                    string fullPath = Path.GetFullPath(value);
                     // A missing file throws here, before _dbPath or the connection is touched, so
                     // the old path stays in effect.
-                    if (!File.Exists(eff_path))
+                    if (!File.Exists(fullPath))
                         throw new FileNotFoundException("Database file not found", value);
 
                     // Only a change to a different file disposes the current connection; the next
                     // Open points the same object at the new file. Setting the same resolved path
                     // again leaves an open connection as it is.
-                    if (!_dbPath.Equals(eff_path) && _cnn != null)
+                    if (!_dbPath.Equals(fullPath) && _cnn != null)
                         this.DisposeConnection();
 
-                    _dbPath = eff_path;
+                    _dbPath = fullPath;
                 }
                 catch (Exception ex) { throw ex; }
             }

@@ -182,7 +182,7 @@ namespace Zenvono.BusinessObjects
         public object Data
         {
             // Null until Reader is first set. DataMapCaster throws on a null value.
-            get { return (object)_list; }
+            get { return _list; }
         }
     }
 }

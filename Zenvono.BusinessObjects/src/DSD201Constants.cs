@@ -32,12 +32,12 @@ namespace Zenvono.BusinessObjects
             try
             {
                 string strDay = DSD201DateString.Substring(0, 2);
-                string strHour = DSD201DateString.Substring(2, 3);
-                string strMinute = DSD201DateString.Substring(5, 2);
-                string strSecond = DSD201DateString.Substring(7, 2);
+                string strMonth = DSD201DateString.Substring(2, 3);
+                string strHour = DSD201DateString.Substring(5, 2);
+                string strMinute = DSD201DateString.Substring(7, 2);
                 string strYear = DSD201DateString.Substring(9, 2);
 
-                return Convert.ToDateTime(String.Format("{0} {1} {2} {3}:{4}", strDay, strHour, strYear, strMinute, strSecond));
+                return Convert.ToDateTime(String.Format("{0} {1} {2} {3}:{4}", strDay, strMonth, strYear, strHour, strMinute));
             }
             catch (Exception e)
             {

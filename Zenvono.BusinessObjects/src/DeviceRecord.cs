@@ -28,66 +28,64 @@ namespace Zenvono.BusinessObjects
 		public abstract string Key { get; }
 
 		/// <summary>
-		/// Data must hold at least 26 bytes. The offsets here are literal but match
-		/// DSD201Constants. IsAlarm is reset first so a reused instance does not keep an old flag.
-		/// Only an unrecognised type can set it.
+		/// Data must hold at least 26 bytes, up to the end of the Text field. IsAlarm is reset
+		/// first so a reused instance does not keep an old flag. Only an unrecognised type can set
+		/// it.
 		/// </summary>
 		public virtual void FromByteArray(byte[] Data)
         {
             this.IsAlarm = false;
 
-			switch ((byte)Data[2])
+			switch (Data[DSD201Constants.RecordTypePos])
 			{
-				case (byte)DSD201Constants.RawRecordTypeCycleStart:
+				case DSD201Constants.RawRecordTypeCycleStart:
 					this.RecordType = DeviceRecordTypes.CycleStart;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeCycleEnd_a:
-				case (byte)DSD201Constants.RawRecordTypeCycleEnd_b:
+				case DSD201Constants.RawRecordTypeCycleEnd_a:
+				case DSD201Constants.RawRecordTypeCycleEnd_b:
 					this.RecordType = DeviceRecordTypes.CycleEnd;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeCycleCount:
+				case DSD201Constants.RawRecordTypeCycleCount:
 					this.RecordType = DeviceRecordTypes.CycleCount;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeDisinfectantCycleCount:
+				case DSD201Constants.RawRecordTypeDisinfectantCycleCount:
 					this.RecordType = DeviceRecordTypes.DisinfectantCycleCount;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeOperatorID:
+				case DSD201Constants.RawRecordTypeOperatorID:
 					this.RecordType = DeviceRecordTypes.OperatorID;
 					break;
-				case (byte)DSD201Constants.RawRecordTypePatientID:
+				case DSD201Constants.RawRecordTypePatientID:
 					this.RecordType = DeviceRecordTypes.PatientID;
 					break;
-				case (byte)DSD201Constants.RawRecordTypePhysicianID:
+				case DSD201Constants.RawRecordTypePhysicianID:
 					this.RecordType = DeviceRecordTypes.PhysicianID;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeScopeID:
+				case DSD201Constants.RawRecordTypeScopeID:
 					this.RecordType = DeviceRecordTypes.ScopeID;
 					break;
-				case (byte)DSD201Constants.RawRecordTypeSSGRatio:
+				case DSD201Constants.RawRecordTypeSSGRatio:
 					this.RecordType = DeviceRecordTypes.SSGRatio;
 					break;
 				default:
 					this.RecordType = DeviceRecordTypes.LogRecord;
-                    if (Data[2] <= DSD201Constants.RawRecordAlarmIndicator)
+                    if (Data[DSD201Constants.RecordTypePos] <= DSD201Constants.RawRecordAlarmIndicator)
                         this.IsAlarm = true;
 					break;
 			}
 
             // Two-byte big-endian count. For example, 0x01, 0x2C gives 300.
-            this.LogNumber = (Data[5] << 8);
-            this.LogNumber += (int)Data[6];
+            this.LogNumber = (Data[DSD201Constants.LogNumberPos] << 8);
+            this.LogNumber += Data[DSD201Constants.LogNumberPos + 1];
 
 			// Each byte adds two decimal digits. For example, 12 and 34 give 1234. A byte above 99
 			// carries into the upper digits.
-			int TempID = Convert.ToInt16(Data[3]);
-			this.MachineID = TempID * 100;		
-			TempID = Convert.ToInt16(Data[4]);
-			this.MachineID += TempID;
+			this.MachineID = Data[DSD201Constants.MachineIDPos] * 100;
+			this.MachineID += Data[DSD201Constants.MachineIDPos + 1];
 
-			this.Station = ((char)Data[7]).ToString();	
+			this.Station = ((char)Data[DSD201Constants.StationPos]).ToString();	
 			this.Text = string.Empty;
 
-			for (int i = 8; i < 26; i++)
+			for (int i = DSD201Constants.TextPos; i < DSD201Constants.TextPos + DSD201Constants.TextLen; i++)
 			{
 				this.Text += (char)Data[i];
 			}
@@ -123,7 +121,7 @@ namespace Zenvono.BusinessObjects
 		public virtual bool Equals(IBusinessObject Record)
 		{
 			// Looks the interface up by name, ignoring case.
-			if ((object)Record.GetType().GetInterface("IDeviceRecord", true) != null)
+			if (Record.GetType().GetInterface("IDeviceRecord", true) != null)
 				return this.Equals((IDeviceRecord)Record);
 			return false;   // NOTE - if not interface, can't be equal, so don't go any further
 		}

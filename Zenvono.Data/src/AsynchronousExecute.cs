@@ -82,7 +82,7 @@ namespace Zenvono.Data
 		private void ExecuteNonQuery(object Parameters)
 		{
 			// The SQL and the values of its parameters, as Insert and Update hand them over.
-			object SQL = ((object[])Parameters)[0];
+			string SQL = (string)((object[])Parameters)[0];
 			object[] Values = (object[])((object[])Parameters)[1];
 			try
 			{
@@ -94,7 +94,7 @@ namespace Zenvono.Data
 					{
 						Connection.GetInstance().Open();
 						Command.Connection = Connection.GetInstance();
-						Command.CommandText = (string)SQL;
+						Command.CommandText = SQL;
 						foreach (object Value in Values)
 						{
 							std.IDbDataParameter Parameter = Command.CreateParameter();
@@ -107,7 +107,7 @@ namespace Zenvono.Data
 
 					// Raised on the worker thread, not the caller's; handlers must marshal back
 					// themselves. With no subscriber nothing is raised.
-					InsertComplete?.Invoke(this, new InsertCompleteEventArgs((string)SQL, rows, this.DataOperationID));
+					InsertComplete?.Invoke(this, new InsertCompleteEventArgs(SQL, rows, this.DataOperationID));
 				}
 			}
 			catch (Exception e)
@@ -115,7 +115,7 @@ namespace Zenvono.Data
 				// Every failure, including a throwing InsertComplete handler, is reported here
 				// instead of propagating, since an exception on a worker thread would otherwise
 				// end the process.
-				DataException?.Invoke(this, new DataExceptionEventArgs((string)SQL, e, this.DataOperationID));
+				DataException?.Invoke(this, new DataExceptionEventArgs(SQL, e, this.DataOperationID));
 			}
 		}
 

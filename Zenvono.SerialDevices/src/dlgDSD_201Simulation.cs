@@ -22,7 +22,7 @@ namespace Zenvono.SerialDevices
 		private Label lblReading;
 		private Timer tmrDisplay;
 		internal Button cmdGetOne;
-        private CheckBox radioRollFile;
+        private CheckBox chkRollFile;
 
         private DSD201Simulation _device = null;
         private DateTime _lastRead = DateTime.Now;
@@ -118,22 +118,22 @@ namespace Zenvono.SerialDevices
 
 		private void cmdGo_Click(System.Object sender, System.EventArgs e)
 		{
-			// erMgs ends true only when both the path and the interval text are non-empty.
-			bool erMgs = false;
+			// True only when both the path and the interval text are non-empty.
+			bool inputsGiven = false;
 
 			if (!(txtFilePath.Text == string.Empty) && txtFilePath.Text.Length > 0)
 			{
 				if (!(txtReadInterval.Text == string.Empty) && txtReadInterval.Text.Length > 0)
-					erMgs = true;
+					inputsGiven = true;
 			}
-			if (!erMgs)
+			if (!inputsGiven)
 				System.Windows.Forms.MessageBox.Show("Comm test file path and read interval are both required");
 			else
 			{
 				// Sends one record at once, so the replay does not wait a full interval before its
 				// first record.
 				_device.Timer_Elapsed(null, null);     // Get first record
-				_device.StartTimer(radioRollFile.Checked);
+				_device.StartTimer(chkRollFile.Checked);
 				cmdGo.Enabled = false;
 				cmdStop.Enabled = true;
 			}
@@ -184,7 +184,7 @@ namespace Zenvono.SerialDevices
 			this.lblReading = new System.Windows.Forms.Label();
 			this.tmrDisplay = new System.Windows.Forms.Timer(this.components);
 			this.cmdGetOne = new System.Windows.Forms.Button();
-			this.radioRollFile = new System.Windows.Forms.CheckBox();
+			this.chkRollFile = new System.Windows.Forms.CheckBox();
 			this.SuspendLayout();
 			// 
 			// cmdGo
@@ -285,23 +285,23 @@ namespace Zenvono.SerialDevices
 			this.cmdGetOne.UseVisualStyleBackColor = true;
 			this.cmdGetOne.Click += new System.EventHandler(this.cmdGetOne_Click);
 			// 
-			// radioRollFile
+			// chkRollFile
 			// 
-			this.radioRollFile.AutoSize = true;
-			this.radioRollFile.Location = new System.Drawing.Point(103, 65);
-			this.radioRollFile.Name = "radioRollFile";
-			this.radioRollFile.Size = new System.Drawing.Size(99, 17);
-			this.radioRollFile.TabIndex = 25;
-			this.radioRollFile.TabStop = true;
-			this.radioRollFile.Text = "Roll File At EOF";
-			this.radioRollFile.UseVisualStyleBackColor = true;
+			this.chkRollFile.AutoSize = true;
+			this.chkRollFile.Location = new System.Drawing.Point(103, 65);
+			this.chkRollFile.Name = "chkRollFile";
+			this.chkRollFile.Size = new System.Drawing.Size(99, 17);
+			this.chkRollFile.TabIndex = 25;
+			this.chkRollFile.TabStop = true;
+			this.chkRollFile.Text = "Roll File At EOF";
+			this.chkRollFile.UseVisualStyleBackColor = true;
 			// 
 			// dlgDSD_201Simulation
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(429, 116);
-			this.Controls.Add(this.radioRollFile);
+			this.Controls.Add(this.chkRollFile);
 			this.Controls.Add(this.cmdGetOne);
 			this.Controls.Add(this.lblReading);
 			this.Controls.Add(this.cmdStop);

@@ -25,8 +25,7 @@ namespace Zenvono.Data.Queries
 		public int Insert()
 		{
 			int retValue = 0;
-			// The inner assignment is redundant; the result is just string.Empty.
-			string sSQLStatement = sSQLStatement = string.Empty;
+			string sSQLStatement = string.Empty;
 
 			sSQLStatement = sSQLStatement +
 				" insert into ArchiveCycleReportLogRecords" +

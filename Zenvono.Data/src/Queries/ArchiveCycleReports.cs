@@ -46,7 +46,7 @@ namespace Zenvono.Data.Queries
 			insertSql +=" and         CycleReports.Key not in ( select [Key] from ArchiveCycleReports )";
 						   
 			insertSql=insertSql.Replace("\t"," ");
-			AccessConnection dbConnection = Connection.GetInstance() as AccessConnection;
+			AccessConnection dbConnection = Connection.GetInstance();
 			OleDbTransaction dbTransaction = null;
 
 			try

@@ -24,7 +24,7 @@ namespace Zenvono.Data.Queries
 		public int Insert()
 		{
 			int retValue = 0;
-			string sSQLStatement = sSQLStatement = string.Empty;
+			string sSQLStatement = string.Empty;
 
 			sSQLStatement = sSQLStatement +
 				" insert into ArchiveLogRecords" +
@@ -71,7 +71,7 @@ namespace Zenvono.Data.Queries
 			{
 				// Deletes every record older than the date, including ones skipped above because
 				// they were already archived.
-				sSQLStatement = sSQLStatement = " delete from LogRecords" +
+				sSQLStatement = " delete from LogRecords" +
 					"  where       LogRecords.Timestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 
 				sSQLStatement = sSQLStatement.Replace("\t", " ");

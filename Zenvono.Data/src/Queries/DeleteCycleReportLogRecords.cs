@@ -47,15 +47,13 @@ namespace Zenvono.Data.Queries
 			{
 				//create the expression to filter the LogRecordsKeys in the SQL statement
 				string expression = string.Empty;
-				string s;
 				foreach (string elem in LogRecordKeys)
 				{
-					s = elem;
 					if (!expression.Equals(string.Empty))
 						expression += ", ";
 					// Each key is quoted with inner quotes doubled; a null entry becomes an empty
 					// key.
-					expression = expression + Constants.DoubleQuote + (s ?? string.Empty).Replace(Constants.DoubleQuote, Constants.DoubleQuote + Constants.DoubleQuote) + Constants.DoubleQuote;
+					expression = expression + Constants.DoubleQuote + (elem ?? string.Empty).Replace(Constants.DoubleQuote, Constants.DoubleQuote + Constants.DoubleQuote) + Constants.DoubleQuote;
 				}
 				expression = " delete from CycleReportLogRecords " + " where  LogRecordKey in (" + expression + ")";
 

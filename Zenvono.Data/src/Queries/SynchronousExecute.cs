@@ -76,7 +76,7 @@ namespace Zenvono.Data.Queries
 			return ExecuteReader(SQL, (IBusinessObjectDataMapper)Mapper);
 		}
 
-		private int ExecuteNonQuery(object SQL)
+		private int ExecuteNonQuery(string SQL)
 		{
 			try
 			{
@@ -87,7 +87,7 @@ namespace Zenvono.Data.Queries
 					// classes uses this one connection instance, one query at a time.
 					Connection.GetInstance().Open();
 					Command.Connection = Connection.GetInstance();
-					Command.CommandText = (string)SQL;
+					Command.CommandText = SQL;
 
 					return Command.ExecuteNonQuery();
 				}
