@@ -44,7 +44,7 @@ namespace Zenvono.BusinessObjects
                         // GetString throws on DBNull.
                         oCycleReportLogRecord.CycleReportKey = value.GetString(0);
                         oCycleReportLogRecord.LogRecordKey   = value.GetString(1);
-                        _list.Add(oCycleReportLogRecord as IBusinessObject);
+                        _list.Add(oCycleReportLogRecord);
                     }
                 }
                 catch (Exception Error)
